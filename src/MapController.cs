@@ -1,0 +1,245 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using System.Collections;
+using System.Collections.Generic;
+
+public class MapController : MonoBehaviour {
+	//Загрузочный элменты, обычные куски карты...
+	public GameObject MainUI;
+	public GameObject LoadingImage;
+	public Text LoadingText;
+	public Text LoadingText2;
+	public Text LoadingHeader;
+	public Slider LoadingSlider;
+	public Slider LoadingSlider2;
+	string[] str = { "vp_1", "vp_2", "vp_3", "vp_4", "vp_5", "vp_6", "vp_7", "vp_8", "vp_9", "vp_10" };
+	private int prevStr;
+	public OceanScript ocean;
+
+	private List<CountryMap> Countries;
+	public Transform ForPointsContainer, ForSelectingContainer, ForAirportContainer, ForShipPortContainer;
+    public GameObject[] PointPrefs;
+    private List<GameObject> Points;
+    public CountryMap CountryForStart;
+	public static bool PrepareMap = false;
+	private event EmptyEvent SomebodyClickedEvent;
+	public event CountryMapEvent ChangeCountryEvent;
+	long sum;
+
+    void Awake()
+	{
+	}
+
+	public void Init(){
+		Countries = GetComponentsInChildren<CountryMap>().ToList();
+		Points = new List<GameObject>();
+		StartCoroutine(GeneratePointsInProcess());
+	}
+
+	void Start () {}
+
+	void OnCountryTap(CountryMap country){
+		//скрытие панели с демографией страны
+		if (SomebodyClickedEvent != null)
+			SomebodyClickedEvent ();
+        //показать на информационной панеле выбранную страну
+		if (ChangeCountryEvent != null) {
+			ChangeCountryEvent (country);
+		}
+		//погрузить страну в состояние выбора
+		if (country != null) { country.StartSelect (); }
+    }
+    /// <summary> Отдает список стран на карте </summary>
+    public List<CountryMap> GetCountries(){
+		return Countries;
+	}
+
+    void GeneratePoints()
+    {
+        Points = new List<GameObject>();
+        for (int i = 0; i < 2800; i++)
+        {
+            Points.Add(Instantiate(PointPrefs[Random.Range(0, PointPrefs.Length)]) as GameObject);
+            Points[Points.Count - 1].transform.SetParent(ForPointsContainer);
+            Points[Points.Count - 1].SetActive(false);
+        }
+    }
+
+	IEnumerator GeneratePointsInProcess(){
+		LoadingHeader.text = Localizator.GetString("PleaseWaitLoading") + "...";
+		Time.timeScale = 1;
+		PrepareMap = true;
+		MainUI.SetActive(false);
+		LoadingImage.SetActive(true);
+		int rand = 0;
+		LoadingText.text = 0+" %";
+		LoadingSlider.value = 0;
+		LoadingText2.gameObject.SetActive(false);
+		LoadingSlider2.gameObject.SetActive(false);
+		int rnd = Random.Range(0,str.Length);
+		LoadingHeader.text = Localizator.GetString(str[rnd]);
+		prevStr = -1;
+		int c = 0;
+		for (int i = 0 ; i < 2800; i++) {
+			rand = Random.Range(0, 1000) %  PointPrefs.Length;
+			Points.Add(Instantiate(PointPrefs[rand])as GameObject);
+			if ((i-1) < Points.Count) {
+				int index = (i-1);				
+				if (index < 0) {
+					index = 0;
+				}
+				Points[index].transform.SetParent(ForPointsContainer);
+				Points[index].SetActive(false);				
+			}
+		yield return new WaitForSeconds(0.00001f);
+			c++;
+			if( c % 560 == 0){
+				rnd++;
+				if (rnd >= str.Length) {
+					rnd = 0;
+				}
+				prevStr = rnd;
+				LoadingHeader.text = Localizator.GetString(str[rnd]);
+			}
+			if( i % 56 == 0){
+				LoadingText.text = (i/56) +" %";
+			}
+			LoadingSlider.value = (i/56)*0.01f;
+		}
+
+		float ci = 0;
+		int length = Countries.Count;
+		foreach (CountryMap country in Countries) {
+			country.StartCountryInit ();
+			SomebodyClickedEvent += country.StopSelect;
+			country.TapEvent += OnCountryTap;  
+            Rect rect = country.GetComponent<RectTransform> ().rect;
+            yield return new WaitForSeconds (0.00001f);
+			ci++;
+			c++;
+			if (c % 10 == 0) {
+				rnd++;
+				if (rnd >= str.Length) {
+					rnd = 0;
+				}
+				prevStr = rnd;
+				LoadingHeader.text = Localizator.GetString (str[rnd]);
+			}
+			LoadingText.text = (50f + ci/length*50f).ToString("##0")+" %";
+			LoadingSlider.value = 0.5f+0.5f*(ci/length);
+		}
+		ocean.TapEvent += OnCountryTap;
+       
+		Countries = Countries.OrderBy( x => x.gameObject.name ).ToList();
+		MainController.Instance.FirstStepStartMainController();
+		if (!StaticData.loadedGame) {
+			for (int i = 0; i < StaticData.VirusProgress.Length; i++) {
+				StaticData.VirusProgress[i] = 0;
+			}
+			int rev =  PlayerPrefsHelper.GetInt("PlayMode", 0);
+			for (int i = 0; i < StaticData.VirusProgressForStart.Length; i++) {
+				StaticData.VirusProgressForStart[i] = 0;
+			}
+			CountryForStart = null;
+			switch (rev) {
+			case 0:
+				StaticData.SpeedMedicalResearch = 1f;
+				break;
+			case 1:
+				StaticData.VirusProgressForStart [(int)Modification.speedingVirus]++;
+				StaticData.VirusProgressForStart [(int)Modification.contagiousness]++;
+				StaticData.VirusProgressForStart [(int)Modification.incubationPeriod]++;
+				StaticData.SpeedMedicalResearch = 1.05f;
+				break;
+			case 2:
+				StaticData.VirusProgressForStart [(int)Modification.aeros]++;
+				StaticData.VirusProgressForStart [(int)Modification.immuneSystem]++;
+				StaticData.VirusProgressForStart [(int)Modification.incubationPeriod]++;
+				StaticData.VirusProgressForStart [(int)Modification.chainFailure]++;
+				StaticData.SpeedMedicalResearch = 1f;
+				CountryMap staticDataCountryForStartIndia = null;
+				foreach (var item in Countries) {
+					if (item.gameObject.name.CompareTo ("Индия") == 0) {
+						staticDataCountryForStartIndia = item;
+						break;
+					}
+				}
+				if (staticDataCountryForStartIndia != null) {
+					CountryForStart = staticDataCountryForStartIndia;
+				}
+				break;
+			case 3:
+				StaticData.VirusProgressForStart [(int)Modification.mutations]++;
+				StaticData.VirusProgressForStart [(int)Modification.paralyze]++;
+				StaticData.VirusProgressForStart [(int)Modification.speedingVirus]++;
+				StaticData.VirusProgressForStart [(int)Modification.limitPatientsKill]++;
+				StaticData.VirusProgressForStart [(int)Modification.limitHelicopterDeath]++;
+				StaticData.SpeedMedicalResearch = 1.1f;
+				break;
+			case 4:
+				StaticData.VirusProgressForStart [(int)Modification.speedingVirus]++;
+				StaticData.VirusProgressForStart [(int)Modification.advertisingVirus]++;
+				StaticData.VirusProgressForStart [(int)Modification.chainFailure]++;
+				StaticData.VirusProgressForStart [(int)Modification.limitPatientsKill]++;
+				StaticData.SpeedMedicalResearch = 1.25f;
+				CountryMap staticDataCountryForStartUs = null;
+				foreach (var item in Countries) {
+					print ("country_map = " + item.gameObject.name);
+					if (item.gameObject.name.CompareTo ("США") == 0) {
+						staticDataCountryForStartUs = item;
+						break;
+					}
+				}
+				if (staticDataCountryForStartUs != null) {
+					print ("Finded USA");
+					CountryForStart = staticDataCountryForStartUs;
+				}
+				break;
+			case 5:
+				StaticData.VirusProgressForStart [(int)Modification.desinformation]++;
+				StaticData.VirusProgressForStart [(int)Modification.speedingVirus]++;
+				StaticData.VirusProgressForStart [(int)Modification.liquidVace]++;
+				StaticData.VirusProgressForStart [(int)Modification.chainFailure]++;
+				StaticData.SpeedMedicalResearch = 1;
+				CountryMap staticDataCountryForStart = null;
+				foreach (var item in Countries) {
+					print ("country_map = " + item.gameObject.name);
+					if (item.gameObject.name.CompareTo ("Центральная Африка") == 0) {
+						staticDataCountryForStart = item;
+						break;
+					}
+				}
+				if (staticDataCountryForStart != null) {
+					print ("Finded Central Africa");
+					CountryForStart = staticDataCountryForStart;
+				}
+				break;
+			}
+		}
+		MainController.Instance.SecondStepStartMainController ();
+		LoadingSlider.value = 1;
+		Time.timeScale = 1;
+		PrepareMap = false;
+		MainUI.SetActive (true);
+		LoadingImage.SetActive (false);
+	}
+	/// <summary> Отдает точки из пула </summary>
+	public List<GameObject> GetPoints(int count)
+	{
+		if (count > Points.Count) {
+			count = Points.Count;
+		}
+        List<GameObject> list = Points.GetRange(0, count);
+        Points.RemoveRange(0, count);
+        return list;
+	}
+	/// <summary> Отдает список контроллеров аэропортов </summary>
+	public List<Airport> GetAirports(){
+		return Countries.Where(x => x.GetAirport != null).Select(x => x.GetAirport).ToList();
+	}
+
+	public List<ShipPort> GetShipPorts(){
+		return Countries.Where(x => x.GetShipPort != null).Select(x => x.GetShipPort).ToList();
+	}
+}

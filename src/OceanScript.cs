@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class OceanScript :  MonoBehaviour, IPointerClickHandler {
+    public event CountryMapEvent TapEvent;
+	public void OnPointerClick(PointerEventData eventData){
+		if(TapEvent != null)
+			TapEvent(null);
+	}
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class VirusInputNameWindow : MenuDialogWindow
+{
+    InputField Input;
+
+    protected override void Awake()
+    {
+        base.Awake();
+        Input = GetComponentInChildren<InputField>();
+    }
+
+    public string GetTextInput()
+    {
+        string i = Input.text.Replace(";", string.Empty);
+        return i;
+    }
+}

@@ -1,0 +1,9 @@
+/*
+ * Declares an empty class with no members.
+ */
+using UnityEngine;
+
+public class _define
+{
+
+}
