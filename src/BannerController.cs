@@ -39,7 +39,7 @@ public class BannerController : MonoBehaviour {
 		}
 		// SHOWN is checked first, so once it is true the store lookup is skipped; otherwise the
 		// store manager must already hold the INAPP_ID item.
-		if (SHOWN || PELLATORStoreManager.Instance.FindItemByID (INAPP_ID).bought || !Show || !freeVersion)
+		if (SHOWN || DDDStoreManager.Instance.FindItemByID (INAPP_ID).bought || !Show || !freeVersion)
 		{
 			if(localInterface != null)
 				localInterface.SetActive(true);
@@ -119,26 +119,26 @@ public class BannerController : MonoBehaviour {
 	}
 	//buy scripts
 	
-	public void BuyFail(PELLATORItemBase item)
+	public void BuyFail(DDDItemBase item)
 	{
 		closeNetFail ();
 	}
 	
-	public void BuyINAPPCombo2(PELLATORItemBase item)
+	public void BuyINAPPCombo2(DDDItemBase item)
 	{
 		Time.timeScale = 1f;
 		// Index 2 is treated as the combined item of 0 and 1: owning it marks both bought, and
 		// owning both marks it bought.
-		if ( PELLATORStoreManager.Instance.nonconsumables [2].bought ) 
+		if ( DDDStoreManager.Instance.nonconsumables [2].bought ) 
 		{
 			AMEvents.Ad.Banner.DisableAd();
-			PELLATORStoreManager.Instance.nonconsumables[0].bought = true;
-			PELLATORStoreManager.Instance.nonconsumables[1].bought = true;
+			DDDStoreManager.Instance.nonconsumables[0].bought = true;
+			DDDStoreManager.Instance.nonconsumables[1].bought = true;
 		}
 
-		if ( PELLATORStoreManager.Instance.nonconsumables [0].bought && PELLATORStoreManager.Instance.nonconsumables [1].bought ) 
+		if ( DDDStoreManager.Instance.nonconsumables [0].bought && DDDStoreManager.Instance.nonconsumables [1].bought ) 
 		{
-			PELLATORStoreManager.Instance.nonconsumables [2].bought = true;
+			DDDStoreManager.Instance.nonconsumables [2].bought = true;
 			AMEvents.Ad.Banner.DisableAd();
 
 		}
@@ -147,12 +147,12 @@ public class BannerController : MonoBehaviour {
 	
 	public void BuyINAPPItemsCombo2()	//AD_FREE
 	{	
-		if (!PELLATORStoreManager.Instance.FindItemByID (INAPP_ID).bought) 
+		if (!DDDStoreManager.Instance.FindItemByID (INAPP_ID).bought) 
 		{
 			Time.timeScale = 0f;
-			if (PELLATORStoreManager.Instance.inited) 
+			if (DDDStoreManager.Instance.inited) 
 			{
-				PELLATORStoreManager.Instance.BuyItem (PELLATORStoreManager.Instance.FindItemByID (INAPP_ID), BuyINAPPCombo2, BuyFail);
+				DDDStoreManager.Instance.BuyItem (DDDStoreManager.Instance.FindItemByID (INAPP_ID), BuyINAPPCombo2, BuyFail);
 			}
 			else 
 			{

@@ -32,7 +32,7 @@ public class CheckModeLocked : MonoBehaviour {
     {
         // The lock is hidden when this item is bought, when item 2 is bought, or when this is not
         // the free version.
-        if (PELLATORStoreManager.Instance.nonconsumables[ItemNumber].bought || PELLATORStoreManager.Instance.nonconsumables[2].bought || freeVersion == false)
+        if (DDDStoreManager.Instance.nonconsumables[ItemNumber].bought || DDDStoreManager.Instance.nonconsumables[2].bought || freeVersion == false)
         {
             ImageLocked .SetActive(false);
         }

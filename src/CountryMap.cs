@@ -390,7 +390,7 @@ public class CountryMap : MonoBehaviour, IPointerClickHandler
         
         if (infoCountry.typeCountry == CountryType.NotReach)
         {
-            q_list.Add(infoCountry.economics == CountryEconomics.NotRich ? "бедная" :
+            q_list.Add(infoCountry.economics == CountryEconomics.Poor ? "бедная" :
                 (infoCountry.economics == CountryEconomics.NotReach ? "небогатая" : "богатая"));
             q_list.Add(infoCountry.urbanization == CountryUrban.Urbanized ? "урбанизированная" :
                 (infoCountry.urbanization == CountryUrban.Farm ? "сельскохозяйственная" : string.Empty));
@@ -398,7 +398,7 @@ public class CountryMap : MonoBehaviour, IPointerClickHandler
         }
         else
         {
-            q_list.Add(infoCountry.economics == CountryEconomics.NotRich ? "бедные" :
+            q_list.Add(infoCountry.economics == CountryEconomics.Poor ? "бедные" :
                 (infoCountry.economics == CountryEconomics.NotReach ? "небогатые" : "богатые"));
             q_list.Add(infoCountry.urbanization == CountryUrban.Urbanized ? "урбанизированные" :
                 (infoCountry.urbanization == CountryUrban.Farm ? "сельскохозяйственные" : string.Empty));
@@ -409,7 +409,7 @@ public class CountryMap : MonoBehaviour, IPointerClickHandler
 
         q_list.Add(infoCountry.temperature == CountryTemperature.Hot ? "жарким" :
             (infoCountry.temperature == CountryTemperature.Cold ? "холодным" : "умеренным"));
-        q_list.Add(infoCountry.climate == CountryClimat.Drought ? "cухим" : "влажным");
+        q_list.Add(infoCountry.climate == CountryClimate.Dry ? "cухим" : "влажным");
         q_list.Add("климатом");
 
         return q_list;

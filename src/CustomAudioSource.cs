@@ -105,7 +105,7 @@ public class CustomAudioSource : MonoBehaviour
 	void Update () 
 	{
 		if (NGameMenu.Instance != null)
-			if (NGameMenu.Instance.State != NGameMenu.NGameMenuState.None) {
+			if (NGameMenu.Instance.State != NGameMenu.NGameMenuState.Normal) {
 				if (MuteOnPause && NGameMenu.Instance.State == NGameMenu.NGameMenuState.Pause || MuteOnEnd && (NGameMenu.Instance.State == NGameMenu.NGameMenuState.Loss || NGameMenu.Instance.State == NGameMenu.NGameMenuState.Win)) 
 					Pause();
 			} else 

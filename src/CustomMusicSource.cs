@@ -104,7 +104,7 @@ public class CustomMusicSource : MonoBehaviour
 			CDebug.Log("CMS "+name+": ResumeEvent");
 		if (NGameMenu.Instance != null)
 		{
-			if (NGameMenu.Instance.State == NGameMenu.NGameMenuState.None)
+			if (NGameMenu.Instance.State == NGameMenu.NGameMenuState.Normal)
 			{
 			    s.volume = MaxVolume = UserSettings.MusicVolume*MusicPlayer.Instance.Volume;
 			    if(Wait)

@@ -154,7 +154,7 @@ public class GameController : MonoBehaviour
             }
             else
             {
-                int playerMode = PlayerPrefsHelper.GetInt("PlayerMode", 0);
+                int playerMode = PlayerPrefsHelper.GetInt("PlayMode", 0);
                 if (playerMode == 0)
                 {
                     if (InfectedCountries.Count < 1)
@@ -186,7 +186,7 @@ public class GameController : MonoBehaviour
             newGame = true;
             if (StaticData.isVirusGame)
             {
-                int playerMode = PlayerPrefsHelper.GetInt("PlayerMode", 0);
+                int playerMode = PlayerPrefsHelper.GetInt("PlayMode", 0);
                 if (playerMode == 0) //Free mode
                 {
                     Debug.LogError("-- Free mode");
@@ -200,7 +200,7 @@ public class GameController : MonoBehaviour
                     if (playerMode == 2 || playerMode == 4 || playerMode == 5)
                     {
                         aiController.StartAntidoteAI();
-                        StartAllGameProcess();
+                        StartGame(MainController.Instance.mapCointroller.CountryForStart);
                     }
                     else
                         popupController.PlayTapedEvent += StartGame;
@@ -334,7 +334,7 @@ public class GameController : MonoBehaviour
         popupController.AutoClickStatusChange(isAutoplay);
 
         if (IWantPlaySound != null)
-            SoundPlayer.Instance.Play("tap", 1);
+            Sounder.Instance.Play("tap", 1);
     }
 
 

@@ -4,6 +4,30 @@ public delegate void EmptyEvent();
 
 public delegate void StringEvent(string value);
 
+public delegate void IntEvent(int value);
+
+public delegate void BoolEvent(bool value);
+
+public delegate void EnumEvent(System.Enum value);
+
+public delegate void CountryMapEvent(CountryMap country);
+
+public delegate void CountryMapBoolEvent(CountryMap country, bool value);
+
+public delegate void GameObjectEvent(GameObject obj);
+
+public delegate void PopupEvent(Popup obj);
+
+public delegate void PopupBoolEvent(Popup obj, bool value);
+
+public delegate void ModificationButtonEvent(Modification mod, ButtonModification button);
+
+public delegate void CountryTap(UnityEngine.EventSystems.PointerEventData eventData);
+
+public delegate CountryMap RandomInfectedCountry();
+
+public delegate void BoolBoolActionEvent(bool isVirus, bool isWin, System.Action<EmptyEvent> addHandler);
+
 public class GameLogicalEvents 
 {
 	public event StringEvent InfectedNewCountryEvent;

@@ -3,7 +3,6 @@ using System;
 using AMEvents;
 using CustomCode;
 using AMConfigsParser;
-using SUPERCharacter;
 
 public class InterstitialController : MonoBehaviour
 {	

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using SUPERCharacter;
 
 public class MainController : MonoBehaviour 
 {
@@ -120,6 +119,7 @@ public class MainController : MonoBehaviour
 
 	public void PlaySoundTap()
 	{
+		this.PlaySound("tap");
 	}
 
 	public void PlayEvolve(bool value)
@@ -136,6 +136,10 @@ public class MainController : MonoBehaviour
 
 	public void PlaySound(string value)
 	{
+		if (Sounder.Instance != null)
+		{
+			Sounder.Instance.Play(value);
+		}
 	}
 
 	private void MenuAcceptChoosenEventHandler(int value)

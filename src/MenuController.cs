@@ -6,6 +6,7 @@ public class MenuController : MonoBehaviour {
 	
 	public Languages Language=Languages.MULTI;
 	public Translator translator;
+	public MenuWindowsController menuWindowsController;
 	CC_AnalogTV cameraTv;
 	
 	int NowModePlay = -1;
@@ -15,6 +16,8 @@ public class MenuController : MonoBehaviour {
 		translator.Init(Language);
 		if (!StaticData.loaded)	StaticData.Init();
 		StaticData.SetClearGame();
+		menuWindowsController.Init(PlaySoundTap);
+		menuWindowsController.WasTapPlayEvent += StartHiding;
 		cameraTv = Camera.main.GetComponentInChildren<CC_AnalogTV>();
 		cameraTv.enabled = false;
 		
@@ -57,9 +60,11 @@ public class MenuController : MonoBehaviour {
 	
 	
 	public void PlaySoundTap(){
+		PlaySound("tap");
 	}
 	
 	public void PlaySound(string value) {
+		if(Sounder.Instance != null) Sounder.Instance.Play(value);
 	}
 	
 	

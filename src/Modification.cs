@@ -5,6 +5,8 @@ using System.Linq;
 using System;
 
 public class Modification : MonoBehaviour {
+	public const int speedingVirus = 0, contagiousness = 1, incubationPeriod = 2, aeros = 3, immuneSystem = 4, chainFailure = 5, mutations = 6,
+		paralyze = 7, limitPatientsKill = 8, limitHelicopterDeath = 9, advertisingVirus = 10, desinformation = 11, liquidVace = 12;
     public event ModificationButtonEvent ModifiChange;
 	public int id;
 	public bool isVirus;

@@ -157,7 +157,7 @@ using System;
     private void TapedPopup(Popup obj) {
         obj.TapEvent -= TapedPopup;
         if(IWantPlaySound != null)
-            IWantPlaySound("Tap");
+            IWantPlaySound("tap");
         int cost1 = obj.IHaveCost;
         cost1 = cost1 == 0 && obj.myType != PopupType.VPINPLAY ? 1 : cost1;
         if(obj.forVirus) {

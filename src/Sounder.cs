@@ -6,9 +6,16 @@ using UnityEngine;
 
 public class Sounder : MonoBehaviour
 {
+    public static Sounder Instance;
+
     AudioSource[] sources;
 
     public int SourcesCount = 5;
+
+    void Awake()
+    {
+        if (Instance == null) Instance = this;
+    }
 
     // Use this for initialization
     void Start()
@@ -54,5 +61,18 @@ public class Sounder : MonoBehaviour
 
     public void Play(string name, float volume)
     {
+        if (!UserSettings.SoundEnabled || UserSettings.SoundVolume <= 0 || StaticData.Sound <= 0) return;
+        if (StaticData.Audio == null || !StaticData.Audio.ContainsKey(name) || StaticData.Audio[name] == null) return;
+        if (sources == null) Refresh();
+        foreach (AudioSource source in sources)
+        {
+            if (source != null && !source.isPlaying)
+            {
+                source.clip = StaticData.Audio[name];
+                source.volume = volume;
+                source.Play();
+                return;
+            }
+        }
     }
 }

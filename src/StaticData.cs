@@ -121,6 +121,7 @@ public static class StaticData
         SavesController.current.LoadSettings();
         LoadData();
         LoadSprites();
+        LoadAudio();
         loaded = true;
     }
 

@@ -15,6 +15,6 @@ public class TransScriptNew : MonoBehaviour {
 	
 	// Use this for initialization
 	internal void Start () {
-		myText.text = TranslatorNew.Translate(myText.text);	
+		myText.text = Translator.Trans(myText.text);	
 	}
 }

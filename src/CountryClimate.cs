@@ -1,0 +1,5 @@
+public enum CountryClimate
+{
+	Dry,
+	Wet
+}

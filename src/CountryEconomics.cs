@@ -1,0 +1,6 @@
+public enum CountryEconomics
+{
+	Rich,
+	NotReach,
+	Poor
+}

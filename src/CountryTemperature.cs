@@ -1,0 +1,6 @@
+public enum CountryTemperature
+{
+	Hot,
+	Cold,
+	Norm
+}

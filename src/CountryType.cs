@@ -1,0 +1,5 @@
+//0 - одна страна, другой код - группа стран
+public enum CountryType
+{
+	NotReach
+}

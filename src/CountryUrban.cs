@@ -1,0 +1,6 @@
+//другой код - ни то, ни другое
+public enum CountryUrban
+{
+	Urbanized,
+	Farm
+}

@@ -1,0 +1,6 @@
+public enum GameStatus
+{
+	Start,
+	Stop,
+	Restart
+}

@@ -1,0 +1,10 @@
+public class Kostil
+{
+	public enum MessageType
+	{
+		MessageTypeInfo,
+		MessageTypeLose,
+		MessageTypeWin,
+		MessageTypeMessage
+	}
+}

@@ -1,0 +1,5 @@
+public class ModData
+{
+	public int price;
+	public float infect, sever, letality, Percent;
+}

@@ -1,0 +1,7 @@
+public enum RegionStatus
+{
+	None,
+	Open,
+	Close,
+	NotAvaliable
+}
