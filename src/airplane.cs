@@ -9,12 +9,7 @@ public class airplane : MonoBehaviour {
 	public ParticleSystem[] particles = new ParticleSystem[0];
 
 	public void TimeScaleChangedHandler(bool value){
-		foreach (var item in particles) {
-			if (value) {
-				item.Pause ();
-			}else{
-				item.Play ();
-			}
-		}
+		foreach (var item in particles)
+			if (value) item.Pause (); else item.Play ();
 	}
 }
