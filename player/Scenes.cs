@@ -88,7 +88,10 @@ public static class Scenes
 		Sounder sounder = Add<Sounder>("Sounder", saves.transform);
 		for (int i = 1; i <= sounder.SourcesCount; i++)
 			Add<AudioSource>("Source" + i, sounder.transform).playOnAwake = false;
-		Add<MusicPlayer>("MusicPlayer", saves.transform).TrackPrefab = Resources.Load<GameObject>("Prefab/MusicTrack");
+		MusicPlayer music = Add<MusicPlayer>("MusicPlayer", saves.transform);
+		music.TrackPrefab = Resources.Load<GameObject>("Prefab/MusicTrack");
+		// The track waits on the app's pause while the game menu pauses (JOBS.md 24: "wait on pause").
+		music.OnPauseWait = true;
 
 		GameObject offer = Ui("SpecialOfferWindow", null, typeof(Canvas));
 		GameObject panel = Panel("SpecialOfferPanel", offer.transform, false);
@@ -251,7 +254,9 @@ public static class Scenes
 		banner.button = Add<UITexture>(bannerBuy);
 		banner.text1 = Add<UILabel>("BannerCountdown", banner.bannerPanel.transform);
 		banner.spinner = Obj("BannerSpinner", banner.bannerPanel.transform, typeof(UISprite));
-		banner.noNet = Obj("BannerNoNet", banner.bannerPanel.transform, typeof(UISprite), typeof(TweenScale));
+		// The no-network popup closes on a tap (closeNetFail, the popup's exit).
+		banner.noNet = NBtn("BannerNoNet", banner.bannerPanel.transform, "No network", banner.closeNetFail);
+		Add<TweenScale>(banner.noNet);
 		banner.blackScreen = Obj("BannerBlack", banner.bannerPanel.transform, typeof(UISprite), typeof(TweenAlpha));
 		banner.spinner.SetActive(false);
 		banner.noNet.SetActive(false);

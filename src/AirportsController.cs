@@ -91,6 +91,7 @@ public class AirportsController : MonoBehaviour {
                         ChangedTimeScaleEvent += airplane.TimeScaleChangedHandler;
 
                         // ? Летит заражать ?
+                        AirplaneWillInfect = false;
                         if (start.CountryInfected) {
 
                             AirplaneWillInfect = (decimal)UnityEngine.Random.Range(0f, 1f) < start.GetRandomBorder;

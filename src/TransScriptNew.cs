@@ -1,5 +1,5 @@
 /*
- * Replaces the attached Text's content once, in Start, with its TranslatorNew translation; text
+ * Replaces the attached Text's content once, in Start, with its Translator translation; text
  * set later stays untranslated.
  */
 using UnityEngine;

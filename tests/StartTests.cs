@@ -13,4 +13,19 @@ public class StartTests : GameTest
 		Assert.NotNull(DDDStoreManager.Instance);
 		Assert.True(Find("MainPanel").activeInHierarchy);
 	}
+
+	// With the promo banner on (free version, bundle not bought) the countdown runs first, then
+	// the menu loads again with its interface.
+	[Fact]
+	public void StartWithThePromoBannerCountsDownThenShowsTheMenu()
+	{
+		Scenes.PromoBanner = true;
+		Start("wait 2.5");
+		Assert.Equal("The application will launch in 8", Find<UILabel>("BannerController/BannerPanel/BannerCountdown").text);
+		Assert.Null(Find("MainPanel"));
+
+		Do("wait 9");
+		Assert.Null(Find("BannerPanel"));
+		Assert.True(Find("MainPanel").activeInHierarchy);
+	}
 }
