@@ -217,9 +217,9 @@ public class MapController : MonoBehaviour {
 				break;
 			}
 		}
+		Time.timeScale = 1;
 		MainController.Instance.SecondStepStartMainController ();
 		LoadingSlider.value = 1;
-		Time.timeScale = 1;
 		PrepareMap = false;
 		MainUI.SetActive (true);
 		LoadingImage.SetActive (false);
