@@ -136,7 +136,7 @@ public class WindowsController : MonoBehaviour
 	private void VirusNameClosed()
 	{
 		VirusNameWindow.WinClosedEvent -= VirusNameClosed;
-		string name = VirusNameWindow.GetTextInput().Replace("&", string.Empty).Replace("|", string.Empty).Trim();
+		string name = VirusNameWindow.GetTextInput().Trim();
 		if (name == string.Empty)
 		{
 			name = SavesController.current.GetRandomNameVirus(false);
