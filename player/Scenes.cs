@@ -479,7 +479,9 @@ public static class Scenes
 		GameObject loading = Ui("LoadingScreen", ui, typeof(Image));
 		map.LoadingImage = game.LoadingImage = loading;
 		Transform l = loading.transform;
-		Add<TransScriptNew>(Txt("LoadingTitle", l, "PleaseWaitLoading").gameObject);
+		GameObject title = Txt("LoadingTitle", l, "PleaseWaitLoading").gameObject;
+		Add<TransScriptNew>(title);
+		Add<NULoadingLabel>(title);
 		map.LoadingHeader = Txt("LoadingHeader", l);
 		map.LoadingText = game.LoadingText = Txt("LoadingText", l);
 		map.LoadingText2 = Txt("LoadingText2", l);

@@ -70,8 +70,18 @@ public class SceneHelperTests : GameTest
 			Do("wait 0.05");
 		}
 		Assert.Equal(new[] { "Virus0", "Virus1", "Virus2", "Virus0", "Virus1" }, shown.Take(5));
-		Assert.Equal(Translator.Trans("PleaseWaitLoading"), Find<Text>("LoadingTitle").text);
-		Assert.NotEqual("PleaseWaitLoading", Find<Text>("LoadingTitle").text);
+		// NULoadingLabel adds a dot to the translated title every third of a second, then starts over.
+		List<string> titles = new List<string>();
+		for (int i = 0; i < 8; i++)
+		{
+			titles.Add(Find<Text>("LoadingTitle").text);
+			Do("wait 0.35");
+		}
+		string title = Translator.Trans("PleaseWaitLoading");
+		Assert.NotEqual("PleaseWaitLoading", title);
+		Assert.Contains(title + "...", titles);
+		Assert.Contains(title, titles);
+		Assert.All(titles, t => Assert.StartsWith(title, t));
 	}
 
 	// Taking the bonus raises DailyBonus.activeMessage: DailyBonus shows its container the next
