@@ -125,7 +125,7 @@ public static class Host
 			return;
 		// The press comes a frame before the click, as a finger's down and up do.
 		Vector3 centre = go.transform.position;
-		Engine.ClickMouse(centre);
+		Engine.ClickMouse();
 		Engine.Frame(FrameTime);
 		if (!go.activeInHierarchy)
 			return;

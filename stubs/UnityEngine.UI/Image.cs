@@ -19,13 +19,11 @@ namespace UnityEngine.UI
 		Sprite m_Sprite;
 		Type m_Type = Type.Simple;
 		float m_FillAmount = 1f;
-		bool m_PreserveAspect;
 
 		public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
 		public Type type { get { return m_Type; } set { m_Type = value; } }
 
 		// Kept between 0 and 1.
 		public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
-		public bool preserveAspect { get { return m_PreserveAspect; } set { m_PreserveAspect = value; } }
 	}
 }

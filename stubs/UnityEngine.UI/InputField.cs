@@ -19,7 +19,6 @@ namespace UnityEngine.UI
 		}
 
 		string m_Text = "";
-		int m_CharacterLimit;
 		Text m_TextComponent;
 		Graphic m_Placeholder;
 		SubmitEvent m_OnEndEdit = new SubmitEvent();
@@ -28,17 +27,12 @@ namespace UnityEngine.UI
 		public Graphic placeholder { get { return m_Placeholder; } set { m_Placeholder = value; } }
 		public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { m_OnEndEdit = value; } }
 
-		// 0 means no limit.
-		public int characterLimit { get { return m_CharacterLimit; } set { m_CharacterLimit = value < 0 ? 0 : value; } }
-
 		public string text
 		{
 			get { return m_Text; }
 			set
 			{
 				string t = value ?? "";
-				if (m_CharacterLimit > 0 && t.Length > m_CharacterLimit)
-					t = t.Substring(0, m_CharacterLimit);
 				m_Text = t;
 				if (m_TextComponent != null)
 					m_TextComponent.text = t;

@@ -19,10 +19,8 @@ namespace UnityEngine.UI
 		{
 		}
 
-		bool m_ChildForceExpandWidth = true;
 		bool m_ChildForceExpandHeight = true;
 
-		public bool childForceExpandWidth { get { return m_ChildForceExpandWidth; } set { m_ChildForceExpandWidth = value; } }
 		public bool childForceExpandHeight { get { return m_ChildForceExpandHeight; } set { m_ChildForceExpandHeight = value; } }
 	}
 
@@ -54,10 +52,8 @@ namespace UnityEngine.UI
 		{
 		}
 
-		FitMode m_HorizontalFit = FitMode.Unconstrained;
 		FitMode m_VerticalFit = FitMode.Unconstrained;
 
-		public FitMode horizontalFit { get { return m_HorizontalFit; } set { m_HorizontalFit = value; } }
 		public FitMode verticalFit { get { return m_VerticalFit; } set { m_VerticalFit = value; } }
 	}
 

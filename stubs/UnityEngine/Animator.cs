@@ -20,12 +20,6 @@ namespace UnityEngine
 			m_Bools[name] = value;
 		}
 
-		public bool GetBool(string name)
-		{
-			bool v;
-			return m_Bools.TryGetValue(name, out v) && v;
-		}
-
 		// Back to the start state: the parameters return to their defaults.
 		public void Rebind()
 		{

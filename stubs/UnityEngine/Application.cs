@@ -2,7 +2,6 @@
 // Linux player on a local network with a fixed 1280x720 screen; the level API forwards to the scenes
 // registered with Engine; OpenURL prints the address, Quit sends OnApplicationQuit and sets Engine.QuitRequested.
 using System;
-using System.IO;
 
 namespace UnityEngine
 {
@@ -31,7 +30,6 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
-		public static string persistentDataPath { get { return Directory.GetCurrentDirectory(); } }
 
 		public static int loadedLevel { get { return Engine.s_ActiveScene; } }
 		public static string loadedLevelName { get { return Engine.SceneName(Engine.s_ActiveScene); } }

@@ -56,7 +56,6 @@ namespace UnityEngine
 
 		AudioClip m_Clip;
 		float m_Volume = 1f;
-		float m_Pitch = 1f;
 		bool m_Loop;
 		bool m_PlayOnAwake = true;
 		float m_SpatialBlend;
@@ -66,7 +65,6 @@ namespace UnityEngine
 
 		public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
 		public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
-		public float pitch { get { return m_Pitch; } set { m_Pitch = value; } }
 		public bool loop { get { return m_Loop; } set { m_Loop = value; } }
 		public bool playOnAwake { get { return m_PlayOnAwake; } set { m_PlayOnAwake = value; } }
 		public float spatialBlend { get { return m_SpatialBlend; } set { m_SpatialBlend = Mathf.Clamp01(value); } }
@@ -112,11 +110,6 @@ namespace UnityEngine
 				m_Paused = true;
 		}
 
-		public void UnPause()
-		{
-			m_Paused = false;
-		}
-
 		void OnEnable()
 		{
 			if (m_PlayOnAwake && m_Clip != null)
@@ -134,7 +127,7 @@ namespace UnityEngine
 			if (!m_Playing || m_Paused || m_Clip == null)
 				return;
 			float len = m_Clip.length;
-			m_Time += Time.unscaledDeltaTime * Math.Abs(m_Pitch);
+			m_Time += Time.unscaledDeltaTime;
 			if (m_Time >= len)
 			{
 				if (m_Loop && len > 0f)

@@ -75,8 +75,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isActiveAndEnabled { get { return m_EnabledCalled; } }
-
 		internal override bool IsEnabledSelf { get { return m_Enabled; } }
 	}
 

@@ -85,12 +85,8 @@ namespace UnityEngine
 		// GetKeyDown(key) is true during the next frame, GetKeyUp(key) during the one after.
 		public static void PressKey(KeyCode key) { Input.s_PendingKeys.Add(key); }
 
-		// Mouse button 0 goes down at that screen position during the next frame and up in the one after.
-		public static void ClickMouse(Vector3 position)
-		{
-			Input.s_PendingMousePosition = position;
-			Input.s_PendingMouse = true;
-		}
+		// GetMouseButtonDown(0) is true during the next frame.
+		public static void ClickMouse() { Input.s_PendingMouse = true; }
 
 		// These touches are Input.touches during the next frame.
 		public static void SetTouches(params Touch[] touches) { Input.s_PendingTouches = touches ?? new Touch[0]; }

@@ -223,21 +223,5 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
-
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> list = new List<GameObject>();
-			foreach (Object o in Engine.FindObjects(typeof(GameObject), false))
-				if (((GameObject)o).m_Tag == tag) list.Add((GameObject)o);
-			return list.ToArray();
-		}
 	}
 }

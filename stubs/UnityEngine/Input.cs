@@ -15,11 +15,9 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
 		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -28,21 +26,14 @@ namespace UnityEngine
 		internal static HashSet<KeyCode> s_PendingKeys = new HashSet<KeyCode>();
 		static HashSet<KeyCode> s_Down = new HashSet<KeyCode>(), s_Up = new HashSet<KeyCode>();
 		internal static bool s_PendingMouse;
-		internal static Vector3 s_PendingMousePosition;
-		static bool s_MouseDown, s_MouseUp;
-		static Vector3 s_MousePosition;
+		static bool s_MouseDown;
 		internal static Touch[] s_PendingTouches = new Touch[0];
 		static Touch[] s_Touches = new Touch[0];
 
 		public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
-		public static bool GetKey(KeyCode key) { return s_Down.Contains(key); }
 
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_MouseDown; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && s_MouseUp; }
-		public static bool GetMouseButton(int button) { return button == 0 && s_MouseDown; }
-
-		public static Vector3 mousePosition { get { return s_MousePosition; } }
 
 		public static int touchCount { get { return s_Touches.Length; } }
 		public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
@@ -54,9 +45,7 @@ namespace UnityEngine
 			s_Up = s_Down;
 			s_Down = s_PendingKeys;
 			s_PendingKeys = new HashSet<KeyCode>();
-			s_MouseUp = s_MouseDown;
 			s_MouseDown = s_PendingMouse;
-			if (s_PendingMouse) s_MousePosition = s_PendingMousePosition;
 			s_PendingMouse = false;
 			s_Touches = s_PendingTouches;
 			s_PendingTouches = new Touch[0];
@@ -67,8 +56,7 @@ namespace UnityEngine
 			s_PendingKeys.Clear();
 			s_Down = new HashSet<KeyCode>();
 			s_Up = new HashSet<KeyCode>();
-			s_PendingMouse = s_MouseDown = s_MouseUp = false;
-			s_MousePosition = s_PendingMousePosition = Vector3.zero;
+			s_PendingMouse = s_MouseDown = false;
 			s_PendingTouches = new Touch[0];
 			s_Touches = new Touch[0];
 		}

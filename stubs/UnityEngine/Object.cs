@@ -9,8 +9,6 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		static int s_NextId;
-		readonly int m_InstanceId = ++s_NextId;
 		string m_Name;
 		internal bool m_Destroyed;
 
@@ -22,8 +20,6 @@ namespace UnityEngine
 
 		internal virtual string GetName() { return m_Name; }
 		internal virtual void SetName(string value) { m_Name = value; }
-
-		public int GetInstanceID() { return m_InstanceId; }
 
 		public override string ToString()
 		{
@@ -105,19 +101,6 @@ namespace UnityEngine
 		{
 			List<Object> found = Engine.FindObjects(type, true);
 			return found.Count > 0 ? found[0] : null;
-		}
-
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			List<Object> found = Engine.FindObjects(typeof(T), false);
-			T[] result = new T[found.Count];
-			for (int i = 0; i < found.Count; i++) result[i] = (T)found[i];
-			return result;
-		}
-
-		public static Object[] FindObjectsOfType(Type type)
-		{
-			return Engine.FindObjects(type, false).ToArray();
 		}
 	}
 }

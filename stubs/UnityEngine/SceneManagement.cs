@@ -8,15 +8,10 @@ namespace UnityEngine.SceneManagement
 		internal int m_Index;
 
 		public string name { get { return Engine.SceneName(m_Index); } }
-		public int buildIndex { get { return m_Index; } }
-		public bool isLoaded { get { return m_Index >= 0 && m_Index == Engine.s_ActiveScene; } }
-		public bool IsValid() { return Engine.SceneName(m_Index) != null; }
 	}
 
 	public static class SceneManager
 	{
-		public static int sceneCountInBuildSettings { get { return Engine.SceneCount; } }
-
 		public static Scene GetActiveScene() { return new Scene { m_Index = Engine.s_ActiveScene }; }
 
 		public static void LoadScene(string sceneName) { Engine.QueueLoad(Engine.SceneIndex(sceneName), sceneName); }

@@ -59,12 +59,6 @@ namespace UnityEngine
 			return t;
 		}
 
-		public int GetSiblingIndex()
-		{
-			if (m_Parent != null) return m_Parent.m_Children.IndexOf(this);
-			return Math.Max(0, Engine.s_Roots.IndexOf(m_GameObject));
-		}
-
 		public void SetSiblingIndex(int index)
 		{
 			if (m_Parent != null)
@@ -107,22 +101,10 @@ namespace UnityEngine
 			set { m_LocalScale = value; }
 		}
 
-		public Quaternion localRotation
-		{
-			get { return m_LocalRotation; }
-			set { m_LocalRotation = value; }
-		}
-
 		public Quaternion rotation
 		{
 			get { return m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; }
 			set { m_LocalRotation = m_Parent == null ? value : Inverse(m_Parent.rotation) * value; }
-		}
-
-		public Vector3 localEulerAngles
-		{
-			get { return m_LocalRotation.eulerAngles; }
-			set { m_LocalRotation = Quaternion.Euler(value); }
 		}
 
 		public Vector3 eulerAngles
@@ -265,17 +247,6 @@ namespace UnityEngine
 			Vector2 a = AnchorReference();
 			m_AnchoredPosition = new Vector2(value.x - a.x, value.y - a.y);
 			m_LocalPosition.z = value.z;
-		}
-
-		// World-space corners (bottom-left, top-left, top-right, bottom-right), without rotation or scale.
-		public void GetWorldCorners(Vector3[] fourCornersArray)
-		{
-			Rect r = rect;
-			Vector3 p = position;
-			fourCornersArray[0] = new Vector3(p.x + r.x, p.y + r.y, p.z);
-			fourCornersArray[1] = new Vector3(p.x + r.x, p.y + r.y + r.height, p.z);
-			fourCornersArray[2] = new Vector3(p.x + r.x + r.width, p.y + r.y + r.height, p.z);
-			fourCornersArray[3] = new Vector3(p.x + r.x + r.width, p.y + r.y, p.z);
 		}
 
 		internal override void CopyPose(Transform src)
