@@ -12,10 +12,6 @@ namespace UnityEngine.EventSystems
 	{
 		static List<EventSystem> s_Enabled = new List<EventSystem>();
 
-		public EventSystem()
-		{
-		}
-
 		public static EventSystem current
 		{
 			get

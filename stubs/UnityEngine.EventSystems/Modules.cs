@@ -5,44 +5,26 @@ namespace UnityEngine.EventSystems
 {
 	public abstract class BaseRaycaster : UIBehaviour
 	{
-		protected BaseRaycaster()
-		{
-		}
 	}
 
 	[RequireComponent(typeof(EventSystem))]
 	public abstract class BaseInputModule : UIBehaviour
 	{
-		protected BaseInputModule()
-		{
-		}
 	}
 
 	public abstract class PointerInputModule : BaseInputModule
 	{
-		protected PointerInputModule()
-		{
-		}
 	}
 
 	public class StandaloneInputModule : PointerInputModule
 	{
-		public StandaloneInputModule()
-		{
-		}
 	}
 
 	public class BaseInput : UIBehaviour
 	{
-		public BaseInput()
-		{
-		}
 	}
 
 	public class EventTrigger : MonoBehaviour
 	{
-		public EventTrigger()
-		{
-		}
 	}
 }

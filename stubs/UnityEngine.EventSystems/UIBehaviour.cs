@@ -4,10 +4,6 @@ namespace UnityEngine.EventSystems
 {
 	public abstract class UIBehaviour : MonoBehaviour
 	{
-		protected UIBehaviour()
-		{
-		}
-
 		// Enabled and on an active object.
 		public virtual bool IsActive()
 		{

@@ -68,10 +68,6 @@ namespace UnityEngine.Events
 	{
 		List<InvokableCall> m_Calls = new List<InvokableCall>();
 
-		protected UnityEventBase()
-		{
-		}
-
 		protected void AddCall(Delegate call)
 		{
 			if (call != null)
@@ -121,10 +117,6 @@ namespace UnityEngine.Events
 	[Serializable]
 	public class UnityEvent : UnityEventBase
 	{
-		public UnityEvent()
-		{
-		}
-
 		public void AddListener(UnityAction call)
 		{
 			AddCall(call);
@@ -144,10 +136,6 @@ namespace UnityEngine.Events
 	[Serializable]
 	public abstract class UnityEvent<T0> : UnityEventBase
 	{
-		protected UnityEvent()
-		{
-		}
-
 		public void AddListener(UnityAction<T0> call)
 		{
 			AddCall(call);

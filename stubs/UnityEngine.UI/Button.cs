@@ -10,13 +10,6 @@ namespace UnityEngine.UI
 		[System.Serializable]
 		public class ButtonClickedEvent : UnityEvent
 		{
-			public ButtonClickedEvent()
-			{
-			}
-		}
-
-		public Button()
-		{
 		}
 
 		ButtonClickedEvent m_OnClick = new ButtonClickedEvent();

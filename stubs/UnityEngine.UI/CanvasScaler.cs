@@ -15,10 +15,6 @@ namespace UnityEngine.UI
 			ConstantPhysicalSize = 2
 		}
 
-		public CanvasScaler()
-		{
-		}
-
 		ScaleMode m_UiScaleMode = ScaleMode.ConstantPixelSize;
 
 		public ScaleMode uiScaleMode { get { return m_UiScaleMode; } set { m_UiScaleMode = value; } }
@@ -27,8 +23,5 @@ namespace UnityEngine.UI
 	[RequireComponent(typeof(Canvas))]
 	public class GraphicRaycaster : BaseRaycaster
 	{
-		public GraphicRaycaster()
-		{
-		}
 	}
 }

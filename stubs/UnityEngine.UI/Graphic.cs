@@ -8,10 +8,6 @@ namespace UnityEngine.UI
 	[RequireComponent(typeof(CanvasRenderer))]
 	public abstract class Graphic : UIBehaviour
 	{
-		protected Graphic()
-		{
-		}
-
 		Color m_Color = Color.white;
 		bool m_RaycastTarget = true;
 
@@ -23,8 +19,5 @@ namespace UnityEngine.UI
 
 	public abstract class MaskableGraphic : Graphic
 	{
-		protected MaskableGraphic()
-		{
-		}
 	}
 }

@@ -12,10 +12,6 @@ namespace UnityEngine.UI
 			Filled = 3
 		}
 
-		public Image()
-		{
-		}
-
 		Sprite m_Sprite;
 		Type m_Type = Type.Simple;
 		float m_FillAmount = 1f;

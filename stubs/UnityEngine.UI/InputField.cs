@@ -9,13 +9,6 @@ namespace UnityEngine.UI
 		[System.Serializable]
 		public class SubmitEvent : UnityEvent<string>
 		{
-			public SubmitEvent()
-			{
-			}
-		}
-
-		public InputField()
-		{
 		}
 
 		string m_Text = "";

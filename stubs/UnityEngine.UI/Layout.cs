@@ -8,17 +8,10 @@ namespace UnityEngine.UI
 	[RequireComponent(typeof(RectTransform))]
 	public abstract class LayoutGroup : UIBehaviour
 	{
-		protected LayoutGroup()
-		{
-		}
 	}
 
 	public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
 	{
-		protected HorizontalOrVerticalLayoutGroup()
-		{
-		}
-
 		bool m_ChildForceExpandHeight = true;
 
 		public bool childForceExpandHeight { get { return m_ChildForceExpandHeight; } set { m_ChildForceExpandHeight = value; } }
@@ -26,16 +19,10 @@ namespace UnityEngine.UI
 
 	public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup
 	{
-		public VerticalLayoutGroup()
-		{
-		}
 	}
 
 	public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup
 	{
-		public HorizontalLayoutGroup()
-		{
-		}
 	}
 
 	[RequireComponent(typeof(RectTransform))]
@@ -46,10 +33,6 @@ namespace UnityEngine.UI
 			Unconstrained = 0,
 			MinSize = 1,
 			PreferredSize = 2
-		}
-
-		public ContentSizeFitter()
-		{
 		}
 
 		FitMode m_VerticalFit = FitMode.Unconstrained;
@@ -67,10 +50,6 @@ namespace UnityEngine.UI
 			HeightControlsWidth = 2,
 			FitInParent = 3,
 			EnvelopeParent = 4
-		}
-
-		public AspectRatioFitter()
-		{
 		}
 
 		AspectMode m_AspectMode = AspectMode.None;

@@ -7,10 +7,6 @@ namespace UnityEngine.UI
 	[RequireComponent(typeof(RectTransform))]
 	public class ScrollRect : UIBehaviour
 	{
-		public ScrollRect()
-		{
-		}
-
 		RectTransform m_Content;
 		bool m_Horizontal = true;
 		bool m_Vertical = true;
@@ -25,10 +21,6 @@ namespace UnityEngine.UI
 	[RequireComponent(typeof(RectTransform))]
 	public class Scrollbar : Selectable
 	{
-		public Scrollbar()
-		{
-		}
-
 		RectTransform m_HandleRect;
 
 		public RectTransform handleRect { get { return m_HandleRect; } set { m_HandleRect = value; } }

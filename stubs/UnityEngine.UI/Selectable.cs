@@ -14,10 +14,6 @@ namespace UnityEngine.UI
 			Animation = 3
 		}
 
-		public Selectable()
-		{
-		}
-
 		bool m_Interactable = true;
 		Graphic m_TargetGraphic;
 		Transition m_Transition = Transition.ColorTint;

@@ -9,13 +9,6 @@ namespace UnityEngine.UI
 		[System.Serializable]
 		public class SliderEvent : UnityEvent<float>
 		{
-			public SliderEvent()
-			{
-			}
-		}
-
-		public Slider()
-		{
 		}
 
 		float m_Value;

@@ -4,10 +4,6 @@ namespace UnityEngine.UI
 {
 	public class Text : MaskableGraphic
 	{
-		public Text()
-		{
-		}
-
 		string m_Text = "";
 		Font m_Font;
 		int m_FontSize = 14;

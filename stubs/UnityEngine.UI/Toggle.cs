@@ -10,13 +10,6 @@ namespace UnityEngine.UI
 		[System.Serializable]
 		public class ToggleEvent : UnityEvent<bool>
 		{
-			public ToggleEvent()
-			{
-			}
-		}
-
-		public Toggle()
-		{
 		}
 
 		public Graphic graphic;

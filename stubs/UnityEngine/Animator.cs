@@ -6,10 +6,6 @@ namespace UnityEngine
 {
 	public sealed class Animator : Behaviour
 	{
-		public Animator()
-		{
-		}
-
 		Dictionary<string, bool> m_Bools = new Dictionary<string, bool>();
 		float m_Speed = 1f;
 

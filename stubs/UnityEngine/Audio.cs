@@ -35,10 +35,6 @@ namespace UnityEngine
 
 	public sealed class AudioListener : Behaviour
 	{
-		public AudioListener()
-		{
-		}
-
 		static float s_Volume = 1f;
 
 		public static float volume
@@ -50,10 +46,6 @@ namespace UnityEngine
 
 	public sealed class AudioSource : Behaviour
 	{
-		public AudioSource()
-		{
-		}
-
 		AudioClip m_Clip;
 		float m_Volume = 1f;
 		bool m_Loop;

@@ -4,10 +4,6 @@ namespace UnityEngine
 {
 	public sealed class Camera : Behaviour
 	{
-		public Camera()
-		{
-		}
-
 		float m_OrthographicSize = 5f;
 
 		public float orthographicSize

@@ -7,10 +7,6 @@ namespace UnityEngine
 	[RequireComponent(typeof(RectTransform))]
 	public sealed class Canvas : Behaviour
 	{
-		public Canvas()
-		{
-		}
-
 		RenderMode m_RenderMode = RenderMode.ScreenSpaceOverlay;
 		int m_SortingOrder;
 
@@ -48,10 +44,6 @@ namespace UnityEngine
 
 	public sealed class CanvasGroup : Behaviour
 	{
-		public CanvasGroup()
-		{
-		}
-
 		float m_Alpha = 1f;
 		bool m_Interactable = true;
 		bool m_BlocksRaycasts = true;
@@ -64,8 +56,5 @@ namespace UnityEngine
 
 	public sealed class CanvasRenderer : Component
 	{
-		public CanvasRenderer()
-		{
-		}
 	}
 }

@@ -25,10 +25,6 @@ namespace UnityEngine
 	{
 		GUIStyleState m_Normal = new GUIStyleState();
 
-		public GUIStyle()
-		{
-		}
-
 		public GUIStyleState normal { get { return m_Normal; } set { m_Normal = value; } }
 		public int fontSize { get; set; }
 		public FontStyle fontStyle { get; set; }

@@ -4,10 +4,6 @@ namespace UnityEngine
 {
 	public sealed class ParticleSystem : Component
 	{
-		public ParticleSystem()
-		{
-		}
-
 		bool m_Playing;
 		bool m_Paused;
 		float m_PlaybackSpeed = 1f;

@@ -5,10 +5,6 @@ namespace UnityEngine
 {
 	public class Renderer : Component
 	{
-		public Renderer()
-		{
-		}
-
 		int m_SortingOrder;
 		int m_SortingLayerID;
 		bool m_Enabled = true;
@@ -26,17 +22,10 @@ namespace UnityEngine
 
 	public sealed class MeshRenderer : Renderer
 	{
-		public MeshRenderer()
-		{
-		}
 	}
 
 	public sealed class SpriteRenderer : Renderer
 	{
-		public SpriteRenderer()
-		{
-		}
-
 		Sprite m_Sprite;
 		Color m_Color = Color.white;
 
@@ -70,10 +59,6 @@ namespace UnityEngine
 	[RequireComponent(typeof(MeshRenderer))]
 	public sealed class TextMesh : Component
 	{
-		public TextMesh()
-		{
-		}
-
 		string m_Text = "";
 		TextAnchor m_Anchor = TextAnchor.UpperLeft;
 		Color m_Color = Color.white;

@@ -7,10 +7,6 @@ namespace UnityEngine
 		protected int m_Width;
 		protected int m_Height;
 
-		protected Texture()
-		{
-		}
-
 		public virtual int width { get { return m_Width; } set { m_Width = value; } }
 		public virtual int height { get { return m_Height; } set { m_Height = value; } }
 	}
