@@ -142,6 +142,7 @@ public class GameController : MonoBehaviour
             CameraShaderEnabled();
 
             StaticData.loadedGame = false;
+            StaticData.NowGameStatus = GameStatus.Start;
 
             if (!StaticData.isVirusGame)
             {

@@ -251,7 +251,8 @@ public class MenuWindowsController : MonoBehaviour
             PandemiaNameText.text = PandemiaInfo.Key.Length > 0 ? Localizator.GetString(PandemiaInfo.Key) : PandemiaInfo.NameValue;
             PandemiaDescText.text = PandemiaInfo.DescKey.Length > 0 ? Localizator.GetString(PandemiaInfo.DescKey) : PandemiaInfo.DescValue;
         }
-        PlayerPrefsHelper.SetInt("PlayMode", modeNumber);
+        if (CheckBuyedModes(modeNumber))
+            PlayerPrefsHelper.SetInt("PlayMode", modeNumber);
     } 
 
     private bool CheckBuyedModes(int mode)

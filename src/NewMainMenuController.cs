@@ -1,8 +1,8 @@
 /*
  * Switches the main menu's panels and carries the player from mode choice to difficulty to loading
  * the game scene. SetModeNumber records the chosen mode, shows its picture, localized name and
- * description, and a lock overlay decided by CheckBuyedModes from store ownership, then stores the
- * mode under PlayMode. SetLevelModeOpen then either opens difficulty selection or starts the
+ * description, and a lock overlay decided by CheckBuyedModes from store ownership, then stores an
+ * unlocked mode under PlayMode. SetLevelModeOpen then either opens difficulty selection or starts the
  * bundle purchase. ChangeDifficult and StartPlayLoad set StaticData flags for a new or loaded game
  * before loading the scene. Most navigation calls also ask SpecialOfferWindow to show its offer.
  */
@@ -141,7 +141,8 @@ public class NewMainMenuController : MonoBehaviour
             PandemiaDescText.text = descModes.DescKey.Length > 0 ? Localizator.GetString(descModes.DescKey) : descModes.DescValue;
         }
 
-        PlayerPrefsHelper.SetInt("PlayMode", modeNumber);
+        if (CheckBuyedModes(modeNumber))
+            PlayerPrefsHelper.SetInt("PlayMode", modeNumber);
 
     }
 

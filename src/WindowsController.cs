@@ -87,7 +87,8 @@ public class WindowsController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows the interface of the side being played, then the virus name window (new virus game),
+	/// Shows the interface of the side being played, then the virus name window (new virus game; a
+	/// new antidote game's virus takes an earlier virus's name),
 	/// the tutorial (first game of the side) and the bonus dialog (at NewGameStarted), one after
 	/// another.
 	/// </summary>
@@ -129,6 +130,8 @@ public class WindowsController : MonoBehaviour
 		}
 		else
 		{
+			if (StaticData.newGame)
+				StaticData.NowVirus.NameVirus = SavesController.current.GetRandomNameVirus(true);
 			ShowTutorial();
 		}
 	}

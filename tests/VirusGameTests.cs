@@ -182,4 +182,32 @@ public class VirusGameTests : GameTest
 		Do("wait 3");
 		Assert.True(StaticData.NowDate > before, "days pass by themselves");
 	}
+
+	// A save loaded in the same run (Save & exit, then Play → Load) runs on: the virus reaches
+	// new countries.
+	[Fact]
+	public void LoadInTheSameRunSpreadsToNewCountries()
+	{
+		Start(NewVirusGame(0));
+		StaticData.VirusProgress[Modification.speedingVirus] = StaticData.VirusProgress[Modification.contagiousness] = 3;
+		Do("click Индия", "click popup(Clone)", "wait 1", "click Menu", "click SaveExit", "click DialogYes", "wait 2",
+			"click Play", "click Load", "wait 50", "click Speed5");
+		Assert.Equal(GameStatus.Start, StaticData.NowGameStatus);
+		for (int i = 0; i < 60 && Find("Map").GetComponentsInChildren<CountryMap>().Count(c => c.isInfected) < 2; i++)
+			Do("wait 1");
+		Assert.True(Find("Map").GetComponentsInChildren<CountryMap>().Count(c => c.isInfected) > 1, "a second country is infected");
+	}
+
+	// A locked mode shown on the mode panel is never stored as PlayMode: Restart of a loaded game
+	// starts the free mode, not the locked one.
+	[Fact]
+	public void ALockedModeStaysOutOfPlayModeAndRestartStartsTheFreeMode()
+	{
+		Start(NewVirusGame(0));
+		Do("click Menu", "click SaveExit", "click DialogYes", "wait 2", "click Play", "click New", "click Mode2", "click ModeBack");
+		Assert.Equal(0, PlayerPrefs.GetInt("PlayMode", 0));
+		Do("click Load", "wait 50", "click Menu", "click Restart", "click DialogYes", "wait 50");
+		Assert.NotNull(Find("VirusNameWindow"));
+		Assert.DoesNotContain(Find("Map").GetComponentsInChildren<CountryMap>(), c => c.isInfected);
+	}
 }

@@ -243,6 +243,19 @@ public class WindowJobTests : GameTest
 		Assert.True(StaticData.NowInfected < infected);
 	}
 
+	// A new antidote game's virus takes an earlier virus's name, and its news carry it.
+	[Fact]
+	public void AntidoteGameNamesItsVirusAfterAnEarlierOne()
+	{
+		Start();
+		SavesController.current.UpdateVirusNames("Flu");
+		Do("click Play", "click Mode0", "click Next", "click Difficulty1", "send MainController PlayAtivirus");
+		WaitLoaded();
+		Do("click TutorialClose", "click Speed5");
+		Assert.Equal("Flu", StaticData.NowVirus.NameVirus);
+		Assert.True(Until(() => Text("NewsBar/News").Contains("Flu"), 90f));
+	}
+
 	// Rules: the price (antidote tab 0 costs twice); nothing bought when short.
 	[Theory]
 	[InlineData(false, "VirusTransmission", "VirusMod0Level0", "4")]
