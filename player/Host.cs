@@ -1,6 +1,7 @@
 // The host: what the Unity player does around the game. It registers the scenes, loads scene 0,
-// runs the frames and hands the user's commands to the game (clicks, keys, typing, messages),
-// and prints the scene as a tree, the plain stand-in for the screen.
+// runs the frames and hands the user's commands to the game (clicks, keys, typing, sliders,
+// touches, the application's pause, messages), and prints the scene as a tree, the plain stand-in
+// for the screen.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -16,11 +17,17 @@ public static class Host
 {
 	const float FrameTime = 1f / 60f;
 
+	// Between "app pause" and "app resume" the application is in the background: no frame runs.
+	static bool appPaused;
+
 	// Loads the start scene and runs frames until the menu scene is up.
 	public static void Start()
 	{
 		Engine.Reset();
-		UnityEngine.Random.InitState(1);
+		appPaused = false;
+		// Seeded from the clock, as Unity does, unless RANDOM_SEED fixes it.
+		int seed;
+		UnityEngine.Random.InitState(int.TryParse(Environment.GetEnvironmentVariable("RANDOM_SEED"), out seed) ? seed : Environment.TickCount);
 		Scenes.Register();
 		Engine.LoadScene(0);
 		for (int i = 0; i < 600 && !Engine.QuitRequested && SceneManager.GetActiveScene().name != "menu"; i++)
@@ -29,17 +36,40 @@ public static class Host
 		Engine.Frame(FrameTime);
 	}
 
-	// One input line; false once the program should end.
+	// One input line; false once the program should end. An exception thrown by the game is
+	// logged, as Unity logs one thrown in an event handler, and the program goes on.
 	public static bool Do(string line)
 	{
 		string[] words = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0)
 			return !Engine.QuitRequested;
-		string rest = line.Trim().Substring(words[0].Length).Trim();
+		if (appPaused && words[0] != "app" && words[0] != "show" && words[0] != "quit")
+		{
+			Console.WriteLine("host: the application is paused ('app resume' brings it back)");
+			return true;
+		}
+		try
+		{
+			Command(words, line.Trim().Substring(words[0].Length).Trim());
+		}
+		catch (Exception e)
+		{
+			Debug.LogException(e);
+		}
+		if (!Engine.QuitRequested && !appPaused)
+			Engine.Frame(FrameTime);
+		return !Engine.QuitRequested;
+	}
+
+	static void Command(string[] words, string rest)
+	{
+		float[] numbers = words.Skip(1).Select(w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out float x) ? x : float.NaN).ToArray();
 		switch (words[0].ToLowerInvariant())
 		{
 			case "quit":
-				return false;
+				// As the player's own quit: OnApplicationQuit, then the end.
+				Application.Quit();
+				break;
 			case "wait":
 				float seconds;
 				if (words.Length > 1 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
@@ -65,40 +95,107 @@ public static class Host
 			case "show":
 				Console.Write(Show(rest.Length > 0 ? rest : null));
 				break;
+			case "slide":
+				if (numbers.Length >= 2 && !float.IsNaN(numbers[numbers.Length - 1]))
+					Slide(rest.Substring(0, rest.Length - words[words.Length - 1].Length).Trim(), numbers[numbers.Length - 1]);
+				else
+					Console.WriteLine("host: slide NAME VALUE");
+				break;
+			case "app":
+				// The device's home button and the way back.
+				if (words.Length == 2 && (words[1] == "pause" || words[1] == "resume"))
+				{
+					appPaused = words[1] == "pause";
+					Engine.Broadcast("OnApplicationPause", appPaused);
+					AMEvents.AMEvents.OnApplicationPause(appPaused);
+				}
+				else
+					Console.WriteLine("host: app pause | app resume");
+				break;
+			case "drag":
+				if (numbers.Length == 4 && !numbers.Any(float.IsNaN))
+					Touches(new Vector2(numbers[0], numbers[1]), new Vector2(numbers[2], numbers[3]), null);
+				else
+					Console.WriteLine("host: drag X Y DX DY");
+				break;
+			case "pinch":
+				if (numbers.Length == 3 && !numbers.Any(float.IsNaN))
+					Touches(new Vector2(numbers[0], numbers[1]), Vector2.zero, numbers[2]);
+				else
+					Console.WriteLine("host: pinch X Y DISTANCE");
+				break;
 			default:
-				Console.WriteLine("host: unknown command '" + words[0] + "' (wait, click, type, key, send, show, quit)");
+				Console.WriteLine("host: unknown command '" + words[0] + "' (wait, click, type, slide, key, app, drag, pinch, send, show, quit)");
 				break;
 		}
-		Engine.Frame(FrameTime);
-		return !Engine.QuitRequested;
 	}
 
-	// The first active object with that name, or whose path ends with "a/b/c".
+	// A finger from at moved by move over TouchFrames frames, then lifted; for a pinch a second
+	// finger beside it moves away by distance (towards it when negative). In the units of the
+	// objects' positions, as clicks are.
+	const int TouchFrames = 10;
+
+	static void Touches(Vector2 at, Vector2 move, float? distance)
+	{
+		float start = distance.HasValue ? Mathf.Max(1f, 1f - distance.Value) : 0f;
+		for (int i = 0; i <= TouchFrames + 1; i++)
+		{
+			int k = Mathf.Min(i, TouchFrames);
+			TouchPhase phase = i == 0 ? TouchPhase.Began : i > TouchFrames ? TouchPhase.Ended : TouchPhase.Moved;
+			Vector2 step = i == 0 || i > TouchFrames ? Vector2.zero : move / TouchFrames;
+			Touch first = new Touch { position = at + move * k / TouchFrames, deltaPosition = step, deltaTime = FrameTime, phase = phase };
+			if (distance.HasValue)
+			{
+				Vector2 spread = new Vector2(distance.Value / TouchFrames, 0f);
+				Touch second = new Touch { position = at + new Vector2(start, 0f) + spread * k, deltaPosition = i == 0 || i > TouchFrames ? Vector2.zero : spread, deltaTime = FrameTime, phase = phase };
+				Engine.SetTouches(first, second);
+			}
+			else
+				Engine.SetTouches(first);
+			Engine.Frame(FrameTime);
+		}
+	}
+
+	// Sets a uGUI or NGUI slider's value as a drag does: its change callbacks run.
+	static void Slide(string name, float value)
+	{
+		GameObject go = Need(name);
+		if (go == null)
+			return;
+		Slider slider = go.GetComponent<Slider>();
+		UIProgressBar bar = go.GetComponent<UIProgressBar>();
+		if (slider != null)
+			slider.value = value;
+		else if (bar != null)
+			bar.value = value;
+		else
+			Console.WriteLine("host: '" + name + "' has no slider");
+	}
+
+	// The first active object with that name, or whose path ends with "a/b/c"; "NAME#N" is the
+	// N-th of them.
 	public static GameObject Find(string nameOrPath)
 	{
+		int hash = nameOrPath.LastIndexOf('#'), n;
+		if (hash > 0 && int.TryParse(nameOrPath.Substring(hash + 1), out n) && n > 0)
+			nameOrPath = nameOrPath.Substring(0, hash);
+		else
+			n = 1;
 		string[] path = nameOrPath.Split('/');
+		List<GameObject> found = new List<GameObject>();
 		foreach (GameObject root in Engine.Roots)
-		{
-			GameObject found = Search(root.transform, nameOrPath, path);
-			if (found != null)
-				return found;
-		}
-		return null;
+			Search(root.transform, nameOrPath, path, found, n);
+		return found.Count >= n ? found[n - 1] : null;
 	}
 
-	static GameObject Search(Transform t, string name, string[] path)
+	static void Search(Transform t, string name, string[] path, List<GameObject> found, int n)
 	{
-		if (t == null || !t.gameObject.activeInHierarchy)
-			return null;
+		if (found.Count >= n || t == null || !t.gameObject.activeInHierarchy)
+			return;
 		if (t.name == name || EndsWith(t, path))
-			return t.gameObject;
+			found.Add(t.gameObject);
 		for (int i = 0; i < t.childCount; i++)
-		{
-			GameObject found = Search(t.GetChild(i), name, path);
-			if (found != null)
-				return found;
-		}
-		return null;
+			Search(t.GetChild(i), name, path, found, n);
 	}
 
 	static bool EndsWith(Transform t, string[] path)
@@ -281,6 +378,22 @@ public static class Host
 		Graphic graphic = go.GetComponent<Graphic>();
 		if (graphic != null && !graphic.enabled)
 			sb.Append(" (hidden)");
+		Slider slider = go.GetComponent<Slider>();
+		UIProgressBar bar = go.GetComponent<UIProgressBar>();
+		if (slider != null || bar != null)
+			sb.Append(" = ").Append(Number(slider != null ? slider.value : bar.value));
+		AudioSource audio = go.GetComponent<AudioSource>();
+		if (audio != null)
+			sb.Append(" [").Append(audio.clip != null ? audio.clip.name : "no clip").Append(", volume ").Append(Number(audio.volume))
+				.Append(audio.isPlaying ? ", playing]" : "]");
+		if (go.CompareTag("MainCamera"))
+			sb.Append(" at ").Append(Number(go.transform.position.x)).Append(", ").Append(Number(go.transform.position.y))
+				.Append(", size ").Append(Number(go.GetComponent<Camera>().orthographicSize));
 		return sb.ToString();
+	}
+
+	static string Number(float x)
+	{
+		return x.ToString("0.##", CultureInfo.InvariantCulture);
 	}
 }

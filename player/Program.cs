@@ -1,5 +1,6 @@
 // The console program: starts the game (start scene, then the menu) and passes each line of
-// standard input to the host as a command until "quit", Application.Quit or the end of input.
+// standard input to the host as a command until "quit", Application.Quit or the end of input; the
+// end of input quits as the player does (OnApplicationQuit).
 using System;
 
 static class Program
@@ -15,5 +16,6 @@ static class Program
 			if (!Host.Do(line))
 				break;
 		}
+		UnityEngine.Application.Quit();
 	}
 }

@@ -72,6 +72,7 @@ public static class Scenes
 	static GameObject Point(string name)
 	{
 		GameObject go = Ui(name, null, typeof(Image), typeof(PointInfected));
+		go.GetComponent<Image>().raycastTarget = false;
 		Place(go, 0, 0, 0.06f, 0.06f);
 		return go;
 	}
@@ -198,7 +199,7 @@ public static class Scenes
 		for (int i = 0; i < 3; i++)
 		{
 			int value = i;
-			Btn("Difficulty" + i, level.transform, "Difficulty " + i, () => panels.ChangeDifficult(value));
+			Btn("Difficulty" + i, level.transform, "Difficulty" + i, () => panels.ChangeDifficult(value));
 		}
 		Btn("LevelBack", level.transform, "Back", panels.SetLevelModeClose);
 
@@ -244,6 +245,9 @@ public static class Scenes
 		windows.menuNewLoadWindow = newLoadWindow;
 		windows.menuExitWindow = exitWindow;
 		shop.LockImage = locked.gameObject;
+		// Every menu button also plays the tap sound.
+		foreach (Button button in canvas.GetComponentsInChildren<Button>(true))
+			button.onClick.AddListener(menu.PlaySoundTap);
 
 		// Promo banner (off unless Show is set): countdown, then the menu.
 		BannerController banner = Add<BannerController>("BannerController", null);
@@ -265,8 +269,9 @@ public static class Scenes
 		banner.INAPP_ID = "modes_bundle";
 		banner.waitingTimeInSecond = 1f;
 
-		// NMenu and its NGUI template.
+		// NMenu and its NGUI template, hidden beside the game's own menus (CustomUI).
 		NMenu nmenu = Add<NMenu>("NMenu", null);
+		nmenu.CustomUI = true;
 		// Escape would quit at once from the template; the game's own exit window asks first.
 		nmenu.UseKeyboardEvents = false;
 		nmenu.ShowExitButton = true;
@@ -297,22 +302,24 @@ public static class Scenes
 		nmenu.musicEnabledButton = NBtn("NMusicOn", s, "Music on", nmenu.OnMusicEnabledButton_Click);
 		nmenu.musicDisabledButton = NBtn("NMusicOff", s, "Music off", nmenu.OnMusicDisabledButton_Click);
 
-		GameSettingPanel gameSettings = Add<GameSettingPanel>("GameSettingPanel", s);
+		// The game's settings window also holds GameSettingPanel and the language list. The panel's
+		// music slider is also the music volume bar (so both keep one value), placed first so that
+		// the bar is set up before the panel fills the slider.
+		UISlider music = Add<UISlider>("GSMusicSlider", settings.transform);
+		music.foregroundWidget = Add<UIWidget>("GSMusicFill", music.transform);
+		EventDelegate.Add(music.onChange, Add<MusicVolumeBar>(music.gameObject).OnValueChange);
+		GameSettingPanel gameSettings = Add<GameSettingPanel>("GameSettingPanel", settings.transform);
 		Transform g = gameSettings.transform;
 		gameSettings.SoundEnable = NBtn("GSSoundOn", g, "Sound on", gameSettings.SoundButtonClick);
 		gameSettings.SoundDisable = NBtn("GSSoundOff", g, "Sound off", gameSettings.SoundButtonClick);
 		gameSettings.MusicEnable = NBtn("GSMusicOn", g, "Music on", gameSettings.MusicButtonClick);
 		gameSettings.MusicDisable = NBtn("GSMusicOff", g, "Music off", gameSettings.MusicButtonClick);
-		gameSettings.Music = Add<UISlider>("GSMusicSlider", g);
-		EventDelegate.Add(gameSettings.Music.onChange, gameSettings.SetMusicVolume);
+		gameSettings.Music = music;
+		EventDelegate.Add(music.onChange, gameSettings.SetMusicVolume);
 		gameSettings.Sound = Add<UISlider>("GSSoundSlider", g);
 		EventDelegate.Add(gameSettings.Sound.onChange, gameSettings.SetSoundVolume);
 
-		UIProgressBar musicBar = Add<UIProgressBar>("MusicVolumeBar", s);
-		musicBar.foregroundWidget = Add<UIWidget>("MusicVolumeFill", musicBar.transform);
-		MusicVolumeBar volumeBar = Add<MusicVolumeBar>(musicBar.gameObject);
-		EventDelegate.Add(musicBar.onChange, volumeBar.OnValueChange);
-		Add<LanguageSelection>("Language", s);
+		Add<LanguageSelection>("Language", settings.transform);
 
 		Obj("DebugConsole", null, typeof(CreateUIPanel));
 		Obj("MenuMusicSource", null, typeof(AudioSource), typeof(MMusic));
@@ -369,6 +376,8 @@ public static class Scenes
 		MapController map = AddUi<MapController>("Map", null);
 		main.mapCointroller = map;
 		map.ocean = Add<OceanScript>(Place(Ui("Ocean", map.transform, typeof(Image)), 0f, 0f, 18f, 10f).gameObject);
+		// The map's raycast targets (ocean and countries) carry the tag CameraMoveScale drags by.
+		map.ocean.tag = "Map";
 		Countries(map);
 		map.ForPointsContainer = Ui("ForPoints", map.transform).transform;
 		map.ForSelectingContainer = Ui("ForSelecting", map.transform).transform;
@@ -490,9 +499,13 @@ public static class Scenes
 		AnimateTrick trick = Add<AnimateTrick>(Img("LoadingVirus", l).gameObject);
 		trick.texture.AddRange(Arr(Blank("Virus0"), Blank("Virus1"), Blank("Virus2")));
 		trick.timer = 0.25f;
+		Add<LoadingIndicator>(trick.gameObject).speed = 180f;
 
-		// NGameMenu and its NGUI template.
+		// NGameMenu and its NGUI template, hidden beside the game's own menus (CustomUI); it resumes
+		// by itself when the application comes back.
 		NGameMenu ngame = Add<NGameMenu>("NGameMenu", null);
+		ngame.CustomUI = true;
+		ngame.AutoResume = true;
 		Template template = NguiTemplate(ngame.gameObject);
 		ngame.TemplateRoot = template.Root;
 		ngame.TemplateWidget = template.Widget;
@@ -537,10 +550,12 @@ public static class Scenes
 			sprite.name = names[i];
 			Image country = Img(names[i], map.transform, sprite);
 			Place(country.gameObject, -8f + w * (c + 0.5f), 4.5f - h * (r + 0.5f), w * 0.9f, h * 0.9f);
+			country.tag = "Map";
 			Add<CountryMap>(country.gameObject);
 			Add<CountryVisible>(country.gameObject);
 			Image select = Img("Select", country.transform);
 			select.color = new Color(1f, 1f, 1f, 0f);
+			select.raycastTarget = false;
 			Place(select.gameObject, 0f, 0f, w * 0.9f, h * 0.9f);
 			if (i % 3 != 2)
 				Add<Airport>(Place(Ui("Airport", country.transform, typeof(Image)), -w / 4f, h / 4f, 0.3f, 0.3f).gameObject);
@@ -602,7 +617,11 @@ public static class Scenes
 			block.TextDesease = Add<CanvasRenderer>(disease.transform.GetChild(0).gameObject);
 			disease.image.enabled = false;
 			disease.enabled = false;
-			disease.GetComponentInChildren<Text>().enabled = false;
+			// Its caption stays hidden while translated (LocalizeUIText would show it).
+			Text caption = disease.GetComponentInChildren<Text>();
+			UnityEngine.Object.DestroyImmediate(caption.GetComponent<LocalizeUIText>());
+			Add<TransScript>(caption.gameObject);
+			caption.enabled = false;
 		}
 		else
 		{

@@ -21,6 +21,7 @@ public abstract class GameTest : IDisposable
 		foreach (KeyValuePair<FieldInfo, object> pair in initial)
 			pair.Key.SetValue(null, Copy(pair.Value));
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
+		Environment.SetEnvironmentVariable("RANDOM_SEED", "1");
 	}
 
 	public virtual void Dispose()

@@ -1,4 +1,5 @@
-// Jobs 2 (new virus game), 8 (exit) and 11 (map loading), driven through the host's own scenes.
+// Jobs 2 (new virus game), 8 (exit), 11 (map loading), 7 (quit saves) and 27 (the map's camera),
+// driven through the host's own scenes and input.
 using System;
 using System.IO;
 using System.Linq;
@@ -100,6 +101,39 @@ public class HostJobTests : GameTest
 		Assert.Equal(countries.Length, Find("Map/ForSelecting").transform.childCount);
 		Assert.Equal(countries.Sum(c => c.FullPopulation), StaticData.FullPopulation);
 		Assert.Equal(StaticData.FullPopulation, StaticData.NowHealthy);
+	}
+
+	// `quit` ends the program as the player does: OnApplicationQuit saves the running game, and the
+	// next start loads it.
+	[Fact]
+	public void QuitSavesTheRunningGameAndTheNextStartLoadsIt()
+	{
+		Start("click Play", "click OfferClose", "click Mode0", "click Next", "click Difficulty1", "wait 50",
+			"type VirusNameInput Flu", "click VirusNameOK", "wait 1");
+		Assert.False(Host.Do("quit"));
+		Assert.True(Engine.QuitRequested);
+
+		StaticData.SetClearGame();
+		StaticData.NowVirus.NameVirus = null;
+		Start("click Play", "click Load", "wait 50");
+		Assert.Equal("game", SceneManager.GetActiveScene().name);
+		Assert.Equal("Flu", StaticData.NowVirus.NameVirus);
+	}
+
+	// Job 27, CameraMoveScale: a finger dragged over the map moves the camera the other way; a pinch
+	// zooms, clamped to 4..10, and the camera stays within the bounds of that zoom.
+	[Fact]
+	public void DragMovesTheCameraAndPinchZoomsWithinTheMapsBounds()
+	{
+		Start("click Play", "click OfferClose", "click Mode0", "click Next", "click Difficulty1", "wait 50");
+		Transform camera = Camera.main.transform;
+		Do("drag 8 0 -16 0");
+		Assert.True(camera.position.x > 0.1f, "the camera follows the drag");
+		Do("pinch 0 0 -50");
+		Assert.Equal(6f, Camera.main.orthographicSize, 3);
+		Do("pinch 0 0 -1000");
+		Assert.Equal(10f, Camera.main.orthographicSize);
+		Assert.Equal(new Vector2(-3f, 0f), (Vector2)camera.position);
 	}
 
 	static string Output(Action action)

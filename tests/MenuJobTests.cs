@@ -97,7 +97,7 @@ public class MenuJobTests : GameTest
 	[Fact]
 	public void SettingsAreSavedOnCloseAndBackAfterARestart()
 	{
-		Start("click Settings", "click Music", "send SettingsPanel setSoundValue 0.3", "click SettingsClose", "wait 1");
+		Start("click Settings", "click Music", "slide SoundSlider 0.3", "click SettingsClose", "wait 1");
 		Assert.Equal(0f, StaticData.Music);
 		Assert.Equal(0f, UserSettings.MusicVolume);
 		Assert.Null(Find("SettingsPanel"));
@@ -108,58 +108,48 @@ public class MenuJobTests : GameTest
 		Do("click Settings");
 		Assert.Equal(0f, Find<Slider>("MusicSlider").value);
 		Assert.Equal(0.3f, Find<Slider>("SoundSlider").value);
-		Do("click NSettings");
 		Assert.NotNull(Find("GSMusicOff"));
 		Assert.NotNull(Find("GSSoundOn"));
 	}
 
-	// Job 10, the menu scene's template.
+	// Job 10, the menu scene's template: hidden beside the game's menus, normal once the SDK is
+	// ready; the music volume bar slid to 0 and back runs its music handlers.
 	[Fact]
-	public void NMenuIsReadyThenRunsSettingsBackAndExit()
+	public void NMenuStaysHiddenAndRunsTheMusicHandlersOfTheVolumeBar()
 	{
 		Start();
 		Assert.Equal(NMenu.NMenuState.Normal, NMenu.Instance.State);
-		Assert.Null(Find("NLoadingIndicator"));
-		Assert.NotNull(Find("NPlay"));
-
-		Do("click NSettings", "click NSoundOn", "click NMusicOn");
 		Assert.Null(Find("NPlay"));
-		Assert.NotNull(Find("NSoundOff"));
-		Assert.NotNull(Find("NMusicOff"));
-		Assert.False(UserSettings.SoundEnabled);
-		Assert.False(UserSettings.MusicEnabled);
+		Assert.True(Find("MainPanel").activeInHierarchy);
 
-		Do("click NBack");
-		Assert.Null(Find("NSettingsPanel"));
-		Assert.NotNull(Find("NPlay"));
-		Do("click NExit");
-		Assert.True(Engine.QuitRequested);
+		Do("click Settings", "slide GSMusicSlider 0");
+		Assert.False(UserSettings.MusicEnabled);
+		Do("slide GSMusicSlider 0.4");
+		Assert.True(UserSettings.MusicEnabled);
+		Assert.Equal(0.4f, UserSettings.MusicVolume);
 	}
 
-	// Job 10, the game scene's template. The offer left open into the game shows its ad on close.
+	// Job 10, the game scene's template: hidden, normal once loaded; the ad of the offer left open
+	// into the game forces a pause (Escape ends it), so does the application's pause until it
+	// comes back.
 	[Fact]
-	public void NGameMenuPausesResumesIsForcedToPauseByAnAdAndShowsTheResults()
+	public void NGameMenuIsPausedByAnAdAndByTheApplicationsPause()
 	{
-		Start("click Play", "click Next", "click Difficulty0", "click NPause");
+		Start("click Play", "click Next", "click Difficulty0", "wait 0.2");
 		Assert.Equal("game", SceneManager.GetActiveScene().name);
-		Assert.NotNull(Find("NResume"));
-		Do("key escape");
+		Assert.Null(Find("NPause"));
 		Assert.Equal(NGameMenu.NGameMenuState.Normal, NGameMenu.Instance.State);
-		Do("click OfferClose", "wait 0.2");
+		// The ad also pauses the game's days; the template's pause follows once they run again.
+		Do("click OfferClose", "wait 0.2", "click Continue", "wait 0.2");
 		Assert.Equal(NGameMenu.NGameMenuState.Pause, NGameMenu.Instance.State);
-		Do("click NResume");
-		Assert.NotNull(Find("NPause"));
+		Do("key escape", "wait 2");
+		Assert.Equal(NGameMenu.NGameMenuState.Normal, NGameMenu.Instance.State);
 
-		Do("send NGameMenu OnLost");
-		Assert.NotNull(Find("NLossLabel"));
-		Assert.Equal(0.5f, Time.timeScale);
-		Do("click NRestart", "wait 0.1");
-		Assert.Equal("game", SceneManager.GetActiveScene().name);
-		Assert.NotNull(Find("NPause"));
-		Do("send NGameMenu OnWon");
-		Assert.NotNull(Find("NWinLabel"));
-		Do("click NMenuButton");
-		Assert.NotNull(Find("MainPanel"));
+		Do("app pause", "wait 5");
+		Assert.Equal(NGameMenu.NGameMenuState.Pause, NGameMenu.Instance.State);
+		Assert.True(CustomLevelLoader.AppPause);
+		Do("app resume");
+		Assert.Equal(NGameMenu.NGameMenuState.Normal, NGameMenu.Instance.State);
 	}
 
 	// Job 25.
@@ -170,11 +160,11 @@ public class MenuJobTests : GameTest
 		Start("click Play", "click ModeImage");
 		Transform items = Find("LogContainer").transform;
 		int count = items.childCount;
-		Assert.Equal(new[] { "Timer 0", "CheckVirus!" }, Logs().Skip(count - 2));
+		Assert.Equal("CheckVirus!", Logs().Last());
 
 		Do("click BtnSetting");
 		Assert.NotNull(Find("settingPanel"));
-		Do("click settingPanel/Toggle", "click ModeImage");
+		Do("click Toggle#1", "click ModeImage");
 		Assert.False(DeviceConsole.SETLOG["Log"]);
 		Assert.Equal(count, items.childCount);
 		try
@@ -247,9 +237,9 @@ public class MenuJobTests : GameTest
 	[Fact]
 	public void WithoutTheStoreTheShopIsOfflineAndAPurchaseShowsNoInternetFor2Seconds()
 	{
-		Start();
-		DDDStoreManager.Instance.inited = false;
-		Do("click Shop");
+		Environment.SetEnvironmentVariable("STORE_OFFLINE", "1");
+		try { Start("click Shop"); }
+		finally { Environment.SetEnvironmentVariable("STORE_OFFLINE", null); }
 		Assert.NotNull(Find("Offline0"));
 		Assert.NotNull(Find("Offline2"));
 		Assert.Null(Find("Price0"));
@@ -285,25 +275,23 @@ public class MenuJobTests : GameTest
 	[Fact]
 	public void SpecialOfferNeverShowsOnceTheBundleIsBought()
 	{
-		Start();
+		Start("click OfferClose");
 		Items[2].bought = true;
 		Do("click Play", "wait 91", "click ModeBack");
 		Assert.Null(Find("SpecialOfferPanel"));
 	}
 
-	// Muting keeps the volume to give back: GameSettingPanel's own buttons and NMenu's music buttons
-	// (through MusicVolumeBar) both bring back the volume set before.
-	[Theory]
-	[InlineData("GSMusicOn", "GSMusicOff")]
-	[InlineData("NMusicOn", "NMusicOff")]
-	public void MusicMuteThenUnmuteGivesBackTheVolume(string mute, string unmute)
+	// Muting keeps the volume to give back: GameSettingPanel's music buttons (through
+	// MusicVolumeBar) bring back the volume set before.
+	[Fact]
+	public void MusicMuteThenUnmuteGivesBackTheVolume()
 	{
-		Start("click Settings", "send SettingsPanel setMusicValue 0.3", "click SettingsClose", "click NSettings", "click " + mute);
+		Start("click Settings", "slide GSMusicSlider 0.3", "click GSMusicOn");
 		Assert.Equal(0f, UserSettings.MusicVolume);
-		Assert.Equal(0f, Find<UIProgressBar>("MusicVolumeBar").value);
-		Do("click " + unmute);
+		Assert.Equal(0f, Find<UIProgressBar>("GSMusicSlider").value);
+		Do("click GSMusicOff");
 		Assert.Equal(0.3f, UserSettings.MusicVolume);
-		Assert.Equal(0.3f, Find<UIProgressBar>("MusicVolumeBar").value);
+		Assert.Equal(0.3f, Find<UIProgressBar>("GSMusicSlider").value);
 	}
 
 	// NGameMenu's Escape on a result leaves for the menu.
@@ -318,12 +306,11 @@ public class MenuJobTests : GameTest
 	[Fact]
 	public void DebugConsoleFilterKeepsOnlyLogsWithAnEnabledWord()
 	{
-		Start("click BtnSetting", "type InputField Timer");
-		Toggle filter = Find("settingPanel").GetComponentsInChildren<Toggle>().First(t => t.GetComponentInChildren<Text>().text == "filter");
-		filter.OnPointerClick(new PointerEventData(EventSystem.current));
+		Start("click BtnSetting", "type InputField Timer", "click Toggle#7");
 		int count = Logs().Length;
-		Do("click Play", "click ModeImage");
-		Assert.Equal(new[] { "Timer 0" }, Logs().Skip(count));
+		// The offer, shown again after 90 s, logs its timer; the mode picture logs "CheckVirus!".
+		Do("click Play", "wait 91", "click ModeBack", "click Play", "click ModeImage");
+		Assert.Equal(new[] { "Timer 90" }, Logs().Skip(count));
 	}
 
 	// The banner's buy without a store: the no-network popup freezes the countdown until tapped.

@@ -11,7 +11,7 @@ public class SceneHelperTests : GameTest
 
 	// Menu: the title fades (CanvasTweenAlfa) and slides (CanvasTweenPosition) in, the music track
 	// ramps up through its AudioFader, the sprite-less background is tinted (MissingImageColor) and
-	// the titles are translated (LocalizeUIText, NGUI's LocalizedUILabel).
+	// the title and the captions are translated (LocalizeUIText).
 	[Fact]
 	public void MenuFadesInTheTitleAndTheMusic()
 	{
@@ -35,11 +35,10 @@ public class SceneHelperTests : GameTest
 		Assert.Equal(Color.black, Find<Image>("Background").color);
 		Assert.Equal(Translator.Trans("Title"), Find<Text>("TitleText").text);
 		Assert.NotEqual("Title", Find<Text>("TitleText").text);
-		Assert.Equal(Find<Text>("TitleText").text, Find<UILabel>("NTitle").text);
+		Assert.Equal(Localizator.GetString("Shop"), Find<Text>("ShopText").text);
 	}
 
-	// The restore overlay's NURotator turns it at -180°/s while the store answers; NMenu's
-	// LoadingIndicator turns at 180°/s on the frame Play leaves the menu.
+	// The restore overlay's NURotator turns it at -180°/s while the store answers.
 	[Fact]
 	public void SpinnersTurnWhileTheyShow()
 	{
@@ -47,16 +46,10 @@ public class SceneHelperTests : GameTest
 		Assert.InRange(Find("ShopLoading").transform.eulerAngles.z, 250f, 290f);
 		Do("wait 0.5");
 		Assert.InRange(Find("ShopLoading").transform.eulerAngles.z, 160f, 200f);
-
-		Do("click ShopClose");
-		Transform indicator = NMenu.Instance.LoadingIndicator.transform;
-		Assert.Equal(0f, indicator.eulerAngles.z);
-		Do("click NPlay");
-		Assert.Equal(180f / 60f, indicator.eulerAngles.z, 2);
 	}
 
-	// The loading screen's AnimateTrick shows the next virus sprite every 0.25 s and wraps round;
-	// TransScriptNew translates the title.
+	// The loading screen's AnimateTrick shows the next virus sprite every 0.25 s and wraps round,
+	// and its LoadingIndicator turns it at 180°/s; TransScriptNew translates the title.
 	[Fact]
 	public void LoadingScreenCyclesTheVirusSprites()
 	{
@@ -70,6 +63,10 @@ public class SceneHelperTests : GameTest
 			Do("wait 0.05");
 		}
 		Assert.Equal(new[] { "Virus0", "Virus1", "Virus2", "Virus0", "Virus1" }, shown.Take(5));
+		float angle = Find("LoadingVirus").transform.eulerAngles.z;
+		Do("wait 0.5");
+		// 31 frames: the wait's 30 and the command's own.
+		Assert.Equal((angle + 31 * 3f) % 360f, Find("LoadingVirus").transform.eulerAngles.z, 1);
 		// NULoadingLabel adds a dot to the translated title every third of a second, then starts over.
 		List<string> titles = new List<string>();
 		for (int i = 0; i < 8; i++)

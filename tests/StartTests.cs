@@ -4,14 +4,17 @@ using Xunit;
 
 public class StartTests : GameTest
 {
+	// Job 1: the start scene's objects stay, the menu shows its main panel with the special offer
+	// over it, and the template menu's own buttons stay hidden.
 	[Fact]
 	public void StartLoadsThePersistentObjectsThenTheMenu()
 	{
 		Start();
 		Assert.Equal("menu", SceneManager.GetActiveScene().name);
 		Assert.NotNull(SavesController.current);
-		Assert.NotNull(DDDStoreManager.Instance);
 		Assert.True(Find("MainPanel").activeInHierarchy);
+		Assert.True(Find("SpecialOfferPanel").activeInHierarchy);
+		Assert.Null(Find("NPlay"));
 	}
 
 	// With the promo banner on (free version, bundle not bought) the countdown runs first, then

@@ -28,18 +28,20 @@ public class TextSoundTests : GameTest
 		return output.ToString();
 	}
 
-	// Job 9: the list shows the table's languages; picking Russian translates the texts shown after.
+	// Job 9: the list in the settings window shows the table's languages; picking Russian
+	// translates the texts and captions shown after.
 	[Fact]
 	public void PickingALanguageTranslatesTheTextsShownAfter()
 	{
-		Start("click NSettings");
+		Start("click Settings");
 		UIPopupList list = Find<UIPopupList>("Language");
 		Assert.Equal(new[] { "Russian", "English" }, list.items);
 		Assert.Equal("English", list.value);
 
-		Do("type Language Russian", "click NBack", "click Play", "click OfferClose");
+		Do("type Language Russian", "click SettingsClose", "click Play", "click OfferClose");
 		Assert.Equal("Russian", Localization.language);
 		Assert.Equal("Обычная игра", Find<Text>("Mode0Text").text);
+		Assert.Equal("Далее", Find<Text>("NextText").text);
 	}
 
 	// Job 16: after India's infection its event news and random news (one naming the virus) run
@@ -62,14 +64,17 @@ public class TextSoundTests : GameTest
 		Assert.DoesNotContain(shown, n => n.Contains("<"));
 	}
 
-	// Job 24: bonus, taps, popups and evolve sound through Sounder; the menu track, then the game
-	// track play at the music volume; the track waits while the game is paused for the app's pause.
+	// Job 24: bonus, taps (menu and game), popups and evolve sound through Sounder; the menu track,
+	// then the game track play at the music volume; the track waits while the application is
+	// paused and goes on when it comes back.
 	[Fact]
 	public void SoundsPlayAndTheMusicFollowsTheSceneTheVolumeAndThePause()
 	{
-		string sounds = Printed(() =>
+		string sounds = Printed(() => Start("wait 2"));
+		Assert.Contains("Sound: tap\n", Printed(() => Do("click Settings")));
+		sounds += Printed(() =>
 		{
-			Start("wait 2", "click Settings", "send SettingsPanel setMusicValue 0.3", "click SettingsClose");
+			Do("slide MusicSlider 0.3", "click SettingsClose");
 			Assert.True(Find<AudioSource>("MusicPlayer/menu_track").isPlaying);
 			Assert.Equal(0.3f, Find<AudioSource>("MusicPlayer/menu_track").volume, 3);
 
@@ -89,13 +94,15 @@ public class TextSoundTests : GameTest
 		UserSettings.SetMusicVolume(0.6f);
 		Assert.Equal(0.6f, track.volume, 3);
 
-		// The device pauses the app: the game menu pauses, the track fades out and waits.
-		Engine.Broadcast("OnApplicationPause", true);
-		AMEvents.AMEvents.OnApplicationPause(true);
-		Do("wait 2");
+		// The device pauses the app: the game menu pauses and the track waits; back, it fades in again.
+		Do("app pause");
 		Assert.Equal(NGameMenu.NGameMenuState.Pause, NGameMenu.Instance.State);
 		Assert.True(track.GetComponent<CustomMusicSource>().Wait);
-		Assert.Equal(0f, track.volume);
+		Do("app resume", "wait 2");
+		track = Find<AudioSource>("MusicPlayer/game_track");
+		Assert.False(track.GetComponent<CustomMusicSource>().Wait);
+		Assert.True(track.isPlaying);
+		Assert.Equal(0.6f, track.volume, 3);
 	}
 
 	// The news (bar and queue) of the running game.

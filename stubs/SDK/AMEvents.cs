@@ -31,9 +31,10 @@ namespace AMEvents
 		}
 
 		// The application went to the background (true) or came back (false). Nothing calls this on its
-		// own: the host or a test may, as a device would.
+		// own: the host does, as a device would.
 		public static void OnApplicationPause(bool paused)
 		{
+			CustomLevelLoader.AppPause = paused;
 			if (paused)
 			{
 				if (PauseEvent != null)

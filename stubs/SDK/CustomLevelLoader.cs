@@ -4,11 +4,8 @@ using UnityEngine.SceneManagement;
 
 public static class CustomLevelLoader
 {
-	// True when the application was paused while the level loaded.
-	public static bool AppPause
-	{
-		get { return false; }
-	}
+	// True while the application is paused (the SDK's pause event sets it, its resume clears it).
+	public static bool AppPause { get; set; }
 
 	// Set when something shown during the load asks the new level to start paused (NGameMenu reads and clears it).
 	public static bool NeedPause { get; set; }

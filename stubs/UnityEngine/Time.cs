@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Time (engine not available here): frame times advanced by Engine.Frame.
-// realtimeSinceStartup is the sum of the real deltas given to the frames (not the wall clock), so
-// runs repeat exactly.
+// realtimeSinceStartup is the player's start-up time plus the sum of the real deltas given to the
+// frames (not the wall clock), so runs repeat exactly.
 namespace UnityEngine
 {
 	public static class Time
@@ -41,9 +41,13 @@ namespace UnityEngine
 			s_SmoothDeltaTime = s_FrameCount == 1 ? s_DeltaTime : s_SmoothDeltaTime * 0.8f + s_DeltaTime * 0.2f;
 		}
 
+		// As in Unity, the clock is already past 0 at the first scene's Awake.
+		const double StartupTime = 0.5;
+
 		internal static void Reset()
 		{
-			s_Time = s_UnscaledTime = s_Realtime = 0;
+			s_Time = s_UnscaledTime = 0;
+			s_Realtime = StartupTime;
 			s_DeltaTime = s_UnscaledDeltaTime = s_SmoothDeltaTime = 0f;
 			s_TimeScale = 1f;
 			s_FixedDeltaTime = 0.02f;

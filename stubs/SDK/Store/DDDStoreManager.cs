@@ -1,6 +1,7 @@
 // Stand-in for the publisher SDK's in-app store (SDK and billing not available here): placed in the
 // start scene, it lists three non-consumables and answers unpaid: every purchase is refused, a
-// restore finds nothing, and no purchase is ever stored.
+// restore finds nothing, and no purchase is ever stored. With STORE_OFFLINE=1 in the environment it
+// stays uninitialised, as on a phone without network.
 using System;
 using UnityEngine;
 
@@ -22,7 +23,7 @@ public class DDDStoreManager : MonoBehaviour
 	{
 		Instance = this;
 		DontDestroyOnLoad(gameObject);
-		inited = true;
+		inited = Environment.GetEnvironmentVariable("STORE_OFFLINE") != "1";
 	}
 
 	public DDDItemBase FindItemByID(string id)
