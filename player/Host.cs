@@ -71,9 +71,8 @@ public static class Host
 				Application.Quit();
 				break;
 			case "wait":
-				float seconds;
-				if (words.Length > 1 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
-					Engine.Run(seconds);
+				if (numbers.Length > 0 && !float.IsNaN(numbers[0]))
+					Engine.Run(numbers[0]);
 				else
 					Console.WriteLine("host: wait SECONDS");
 				break;
@@ -141,13 +140,13 @@ public static class Host
 		for (int i = 0; i <= TouchFrames + 1; i++)
 		{
 			int k = Mathf.Min(i, TouchFrames);
-			TouchPhase phase = i == 0 ? TouchPhase.Began : i > TouchFrames ? TouchPhase.Ended : TouchPhase.Moved;
-			Vector2 step = i == 0 || i > TouchFrames ? Vector2.zero : move / TouchFrames;
-			Touch first = new Touch { position = at + move * k / TouchFrames, deltaPosition = step, deltaTime = FrameTime, phase = phase };
+			bool moving = i > 0 && i <= TouchFrames;
+			TouchPhase phase = i == 0 ? TouchPhase.Began : moving ? TouchPhase.Moved : TouchPhase.Ended;
+			Touch first = new Touch { position = at + move * k / TouchFrames, deltaPosition = moving ? move / TouchFrames : Vector2.zero, deltaTime = FrameTime, phase = phase };
 			if (distance.HasValue)
 			{
 				Vector2 spread = new Vector2(distance.Value / TouchFrames, 0f);
-				Touch second = new Touch { position = at + new Vector2(start, 0f) + spread * k, deltaPosition = i == 0 || i > TouchFrames ? Vector2.zero : spread, deltaTime = FrameTime, phase = phase };
+				Touch second = new Touch { position = at + new Vector2(start, 0f) + spread * k, deltaPosition = moving ? spread : Vector2.zero, deltaTime = FrameTime, phase = phase };
 				Engine.SetTouches(first, second);
 			}
 			else
