@@ -52,6 +52,7 @@ public class CustomAudioSource : MonoBehaviour
             }
 
             Subscribe();
+            HandleSoundVolumeChanged();
 
             if (AutoPlay)
             {

@@ -109,6 +109,10 @@ public class MenuJobTests : GameTest
 		Assert.Equal(0.3f, Find<Slider>("SoundSlider").value);
 		Assert.NotNull(Find("GSMusicOff"));
 		Assert.NotNull(Find("GSSoundOn"));
+
+		// Sound off: the game scene's looping ambience starts silent.
+		Do("click Sound", "click SettingsClose", "click Play", "click OfferClose", "click Mode0", "click Next", "click Difficulty1", "wait 2");
+		Assert.Equal(0f, Find<AudioSource>("Ambience").volume);
 	}
 
 	// Job 10, the menu scene's template: hidden beside the game's menus, normal once the SDK is

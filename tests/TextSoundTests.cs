@@ -82,6 +82,8 @@ public class TextSoundTests : GameTest
 			Do(NewVirusGame.Take(5).Concat(new[] { "wait 2" }).ToArray());
 			Assert.Null(Find("MusicPlayer/menu_track"));
 			Assert.True(Find<AudioSource>("MusicPlayer/game_track").isPlaying);
+			// The looping ambience takes the sound volume the settings window set (0.5) on its inspector volume 1.
+			Assert.Equal(0.5f, Find<AudioSource>("Ambience").volume, 3);
 
 			Do(NewVirusGame.Skip(5).ToArray());
 			Do("click Индия", "click popup(Clone)", "wait 3", "click Disease", "click VirusMod0Level0", "click VirusBuy", "wait 1");
