@@ -58,6 +58,7 @@ public class AirportsController : MonoBehaviour {
 
         while (BusyAirplanes.Count>0) {
             airplane airplane = BusyAirplanes[0];
+            ChangedTimeScaleEvent -= airplane.TimeScaleChangedHandler;
             airplane.gameObject.SetActive(false);
             BusyAirplanes.Remove(airplane);
             airplanes.Push(airplane);
@@ -77,10 +78,11 @@ public class AirportsController : MonoBehaviour {
 
     private IEnumerator SpawnAirPlane() {
         bool AirplaneWillInfect = false;
+        float nextSpawn = TimeToNextSpawn;
 
         while (true) {
             if (!pause) {
-                if (airplanes.Count > 1) {
+                if (airplanes.Count > 0) {
 
                     Airport start = airports[UnityEngine.Random.Range(0, airports.Count)],
                             end = airports[UnityEngine.Random.Range(0, airports.Count)];
@@ -99,7 +101,7 @@ public class AirportsController : MonoBehaviour {
                         StartCoroutine(FlyAirPlane(start, end, airplane, AirplaneWillInfect));
 
                         decimal ProcDead = StaticData.NowDead / StaticData.FullPopulation;
-                        TimeToNextSpawn += (Decimal.ToSingle(ProcDead*3));
+                        nextSpawn = TimeToNextSpawn + (Decimal.ToSingle(ProcDead*3));
 
                         if (ProcDead > 0.8m) {
                             break;
@@ -110,7 +112,7 @@ public class AirportsController : MonoBehaviour {
                 yield return null;
             }
 
-            yield return new WaitForSeconds(TimeToNextSpawn);
+            yield return new WaitForSeconds(nextSpawn);
         }
     }
 

@@ -474,7 +474,7 @@ public class GameController : MonoBehaviour
             while (pause == true)
                 yield return null;
             CountryMap rndCountry = GetRandomInfectedCountry();
-            int rndDNA = UnityEngine.Random.Range(1, rndCountry.NowDead > 0 ? 4 : 3);
+            int rndDNA = UnityEngine.Random.Range(1, rndCountry != null && rndCountry.NowDead > 0 ? 4 : 3);
 
             if (StaticData.isVirusGame)
             {
@@ -517,7 +517,7 @@ public class GameController : MonoBehaviour
                 }
 
 
-                int Cost = rndCountry.HowMuchICanGiveMoney();
+                int Cost = rndCountry != null ? rndCountry.HowMuchICanGiveMoney() : 0;
 
                 if(Cost > 0)
                 {

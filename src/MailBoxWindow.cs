@@ -42,6 +42,7 @@ public class MailBoxWindow : WindowsGame {
 
     public void LoadMailBox(string value) {
         string[] settings, messages = value.Split('|');
+        System.Array.Reverse(messages);//Сохранены от нового к старому
         bool isRead;
         foreach( var message in messages ) {
             settings = message.Split('&');//Читаем одно сообщения и разбиваем его на данные
@@ -65,9 +66,10 @@ public class MailBoxWindow : WindowsGame {
 
     public string GetSaveStringMailBox() {
         StringBuilder SaveMassages = new StringBuilder();
-        int count = Messanges.Count;
+        MailBoxItem[] items = Messanges.ToArray();
+        int count = items.Length;
         for( int i = 0; i < count; i++ ) {
-            var item = Messanges.Pop();
+            var item = items[i];
             SaveMassages.Append(item.GetSaveString());
             if(i + 1 != count) {
                 SaveMassages.Append('|');

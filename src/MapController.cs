@@ -85,7 +85,7 @@ public class MapController : MonoBehaviour {
 			rand = Random.Range(0, 1000) %  PointPrefs.Length;
 			Points.Add(Instantiate(PointPrefs[rand])as GameObject);
 			if ((i-1) < Points.Count) {
-				int index = (i-1);				
+				int index = i;				
 				if (index < 0) {
 					index = 0;
 				}

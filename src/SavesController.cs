@@ -156,7 +156,7 @@ public class SavesController : MonoBehaviour {
         if(HasKey(SaveKeys.NamesVirus)) {
             string[] s_names = GetValue(SaveKeys.NamesVirus).Split(';');
 
-            for(int i = 0; i < s_names.Length; i++)
+            for(int i = s_names.Length - 1; i >= 0; i--)
                 names.Push(s_names[i]);
 
             names.Push(value);

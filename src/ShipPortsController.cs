@@ -79,9 +79,10 @@ public class ShipPortsController : MonoBehaviour
 	IEnumerator SpawnShips(){
 		WayShip randWay = null;
         bool ShipWillInfect = false;
+        float nextSpawn = TimeToNextSpawn;
         while (true) {
 			if (!pause) {
-				if (Ships.Count > 1) {	
+				if (Ships.Count > 0) {	
 					ShipPort randPort = ShipPorts [UnityEngine.Random.Range (0, ShipPorts.Count)];
 					randWay = randPort.GetRandomWay (); 
 					if (randPort.GetStatus () == RegionStatus.Open && randWay.Finish.GetShipPort.GetStatus () == RegionStatus.Open) {
@@ -103,7 +104,7 @@ public class ShipPortsController : MonoBehaviour
 						iTween.MoveTo (ship.gameObject, iTween.Hash ("path", iTweenPath.GetPath (randWay.path.pathName), "speed", 2, "easetype", iTween.EaseType.linear, "oncomplete", "ENDFUNC", "oncompletetarget", gameObject, "oncompleteparams", prmms));
 
 					   decimal rage = StaticData.NowDead / StaticData.FullPopulation;					   
-					   TimeToNextSpawn += ((decimal.ToSingle (rage * 3)));					   
+					   nextSpawn = TimeToNextSpawn + ((decimal.ToSingle (rage * 3)));					   
 					   if ( rage > (decimal)0.8f) {
 						   break;
 					   }
@@ -112,7 +113,7 @@ public class ShipPortsController : MonoBehaviour
 			} else {
 				yield return null;
 			}
-			yield return new WaitForSeconds (TimeToNextSpawn);
+			yield return new WaitForSeconds (nextSpawn);
 		}
 	}
 	/// <summary>Method of reflection for oncomplete </summary>

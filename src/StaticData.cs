@@ -52,7 +52,7 @@ public static class StaticData
         }
         set
         {
-            if (value == null) _NowVirus = value;
+            _NowVirus = value;
         }
     }
 

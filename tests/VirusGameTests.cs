@@ -124,6 +124,38 @@ public class VirusGameTests : GameTest
 		Do("click WorldClose");
 	}
 
+	// Job 13's airplanes: only a plane that leaves an infected country may carry the virus (red).
+	[Fact]
+	public void OnlyPlanesFromInfectedCountriesCarryTheVirus()
+	{
+		Start(NewVirusGame(0));
+		StaticData.VirusProgress[Modification.aeros] = StaticData.VirusProgress[Modification.contagiousness] = 3;
+		StaticData.NowVirus.VirusChange();
+		Do("click Индия", "click popup(Clone)", "click Speed5");
+		Airport[] airports = Find("Map").GetComponentsInChildren<Airport>();
+		Transform planes = Find("ForAirplanes").transform;
+		var flying = new System.Collections.Generic.HashSet<Transform>();
+		int carriers = 0, fromHealthy = 0;
+		for (int i = 0; i < 2400; i++)
+		{
+			Do("wait 0");
+			foreach (Transform plane in Enumerable.Range(0, planes.childCount).Select(planes.GetChild))
+			{
+				if (!plane.gameObject.activeSelf)
+					flying.Remove(plane);
+				else if (flying.Add(plane))
+				{
+					Airport start = airports.OrderBy(a => (a.transform.position - plane.position).sqrMagnitude).First();
+					bool red = plane.GetComponent<SpriteRenderer>().color == Color.red;
+					carriers += red ? 1 : 0;
+					fromHealthy += start.CountryInfected ? 0 : 1;
+					Assert.False(red && !start.CountryInfected, "a plane from healthy " + start.transform.parent.name + " carries the virus");
+				}
+			}
+		}
+		Assert.True(carriers > 0 && fromHealthy > 0, carriers + " carriers, " + fromHealthy + " from healthy countries");
+	}
+
 	// Job 7: save & exit from the in-game menu; after a restart Play offers new/load, and Load brings
 	// back the countries, counters, date, virus name and progress.
 	[Fact]
@@ -181,6 +213,24 @@ public class VirusGameTests : GameTest
 		DateTime before = StaticData.NowDate;
 		Do("wait 3");
 		Assert.True(StaticData.NowDate > before, "days pass by themselves");
+	}
+
+	// A saved game with no infected country loaded while PlayMode is a paid mode: the game's
+	// processes start and run on without an infected country (DNA and money find none).
+	[Fact]
+	public void ALoadedGameWithNoInfectedCountryRunsWithoutErrors()
+	{
+		Start(NewVirusGame(0));
+		DDDStoreManager.Instance.nonconsumables[2].bought = true;
+		Do("click Menu", "click SaveExit", "click DialogYes", "wait 2", "click Play", "click New", "click Mode2", "click ModeBack");
+		Assert.Equal(2, PlayerPrefs.GetInt("PlayMode", 0));
+		string errors = "";
+		Application.LogCallback log = (text, stack, type) => { if (type == LogType.Exception) errors += text + "\n"; };
+		Application.logMessageReceived += log;
+		try { Do("click Load", "wait 50", "wait 15"); }
+		finally { Application.logMessageReceived -= log; }
+		Assert.Equal("", errors);
+		Assert.Equal(0m, StaticData.NowInfected);
 	}
 
 	// A save loaded in the same run (Save & exit, then Play → Load) runs on: the virus reaches

@@ -222,6 +222,9 @@ public class WindowJobTests : GameTest
 		Assert.StartsWith("Doctors report:", Text("Mail0/Message"));
 		Do("click Mail0", "click MailClose");
 		Assert.Equal((symptoms - 1).ToString(), Text("MailCount"));
+		string mail = GameController.Instance.GetSaveStringMailBox();
+		Assert.Equal(symptoms, mail.Split('|').Length);
+		Assert.Equal(mail, GameController.Instance.GetSaveStringMailBox());
 
 		// A money popup pays its cost; the editor's GiveMoney command drops a big one.
 		Assert.True(Until(() => Find("ForPopups/popup(Clone)") != null, 15f));
