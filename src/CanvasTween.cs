@@ -36,8 +36,8 @@ public abstract class CanvasTween : MonoBehaviour {
 		do {
 			Effect(0);
 			if(unscaledTime){
-				// Effect gets the time before each increment, so the forward pass never reaches
-				// Duration; Duration 1 with 0.3 s frames gives 0, 0, 0.3, 0.6, 0.9.
+				// Effect gets the time before each increment, then Duration once the pass ends;
+				// Duration 1 with 0.3 s frames gives 0, 0, 0.3, 0.6, 0.9, 1.
 				for(float time = 0f; time < Duration; time += Time.unscaledDeltaTime){
 					yield return new WaitForEndOfFrame();
 					Effect(time);
@@ -48,6 +48,7 @@ public abstract class CanvasTween : MonoBehaviour {
 					Effect(time);
 				}
 			}
+			Effect(Duration);
 
 			if(PlayStyle == Style.PingPong){
 				if(unscaledTime){

@@ -328,7 +328,7 @@ public class CreateUIPanel : MonoBehaviour
                 ToggleToggle.isOn = DeviceConsole.SETFIL[nameKey];
             });
         }
-        if (nameKey == "filter") {
+        if (nameKey == "filter" && parent.name == "settingPanel") {
 
             Filterview(Label);
         }

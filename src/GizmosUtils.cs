@@ -11,7 +11,7 @@ public static class GizmosUtils
     {
 #if UNITY_EDITOR
  
-        GUIStyle myStyle = (guiSkin != null) ? guiSkin.label : new GUIStyle();
+        GUIStyle myStyle = (guiSkin != null) ? new GUIStyle(guiSkin.label) : new GUIStyle();
         myStyle.normal.textColor = Color.black;
         if ( fontSize > 0 ) myStyle.fontSize = fontSize;
  

@@ -25,6 +25,7 @@ public class Indicator : MonoBehaviour {
 	}
 	
 	void OnValidate () {
+		if(textM==null) Awake();
 		textM.text=Text;
 		
 		mid.localScale=new Vector3(BaseScaleX+WidthMultipler*Text.Length, mid.localScale.y, mid.localScale.z);

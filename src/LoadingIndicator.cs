@@ -15,6 +15,6 @@ public class LoadingIndicator : MonoBehaviour
 
     private void Update()
     {
-        tform.Rotate(tform.forward, Time.deltaTime * speed, Space.Self);
+        tform.Rotate(Vector3.forward, Time.deltaTime * speed, Space.Self);
     }
 }

@@ -34,7 +34,7 @@ public class LocalizeUIText : MonoBehaviour {
 	}
 
 	void Update() {
-		if (text)
+		if (text && !text.enabled)
 			MakeLocalized();
 	}
 
@@ -45,8 +45,8 @@ public class LocalizeUIText : MonoBehaviour {
 					text = GetComponent<Text>();
 				
 				
-				// The current text is used as the lookup key, so this must run only once; the
-				// Destroy below ends further Updates.
+				// The current text is used as the lookup key, so this must run only once: the
+				// text shown from here on stops Update (the Destroy below waits for the frame's end).
 				text.text = Localizator.Localize(text.text);
 				
 				

@@ -54,7 +54,7 @@ public class MenuDialogWindow : WindowsGame {
         base.CloseWindows();
         if(PlayerPrefsHelper.HasKey("DailyBonus"))
         {
-            if (PlayerPrefsHelper.GetInt("DailyBonus", 0) == DateTime.Now.Day)
+            if (PlayerPrefsHelper.GetInt("DailyBonus", 0) == (int)DateTime.Today.ToOADate())
             {
                 if(PlayerPrefs.HasKey("StartGameTutorialFirst"))
                 {
@@ -69,14 +69,14 @@ public class MenuDialogWindow : WindowsGame {
             }
             else
             {
-                PlayerPrefs.SetInt("DailyBonus", DateTime.Now.Day);
+                PlayerPrefs.SetInt("DailyBonus", (int)DateTime.Today.ToOADate());
                 PlayerPrefs.Save();
                 ActivateBonus = true;
             }
         }
         else
         {
-            PlayerPrefs.SetInt("DailyBonus", DateTime.Now.Day);
+            PlayerPrefs.SetInt("DailyBonus", (int)DateTime.Today.ToOADate());
             PlayerPrefs.Save();
             ActivateBonus = true;
         }

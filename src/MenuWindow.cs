@@ -33,11 +33,13 @@ public class MenuWindow : WindowsGame {
     }
 
     public void Block() {
-        StartCoroutine(Blocking());
+        StopCoroutine("UnBlocking");
+        StartCoroutine("Blocking");
     }
 
     public void UnBlock() {
-        StartCoroutine(UnBlocking());
+        StopCoroutine("Blocking");
+        StartCoroutine("UnBlocking");
     }
 
     IEnumerator Blocking() {

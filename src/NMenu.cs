@@ -137,7 +137,7 @@ public class NMenu : MonoBehaviour
         }
         set
         {
-            if (Application.CanStreamedLevelBeLoaded(value))
+            if (Application.CanStreamedLevelBeLoaded(Application.loadedLevel + value))
             {
                 _nextLevel = value;
             }
@@ -188,12 +188,12 @@ public class NMenu : MonoBehaviour
 
     public static bool isLevelLocked(int number)
     {
-        return PlayerPrefsHelper.GetInt("Level_unlocked_" + number) > 0;
+        return PlayerPrefsHelper.GetInt("Level_unlocked_" + number) == 0;
     }
 
     public static bool isLevelLocked(string name)
     {
-        return PlayerPrefsHelper.GetInt("Level_unlocked_" + name) > 0;
+        return PlayerPrefsHelper.GetInt("Level_unlocked_" + name) == 0;
     }
 
     public static void UnlockLevel(int number)

@@ -80,6 +80,7 @@ public class PBar : MonoBehaviour {
 			if(Tick!=null)Tick();
 			
 			Rect re=new Rect(0,0, currentTime/totalTime*fillWidth, fillHeight);
+			Destroy(fillRender.sprite);
 			fillRender.sprite= Sprite.Create(Fill.texture, re, new Vector2(0f,0.5f));
 			
 			currentTime++;

@@ -149,6 +149,12 @@ public class ShopController : MonoBehaviour {
         AMEvents.Ad.CrossClicked -= Buy_1;
     }
 
+    void OnDestroy()
+    {
+        AMEvents.Ad.Interstitial.Closed -= PauseApplication;
+        AMEvents.Ad.Interstitial.Impression -= PauseApplication;
+    }
+
     void Update()
     {
         // Polled every frame. The key is deleted and saved before the interstitial, so one flag

@@ -32,8 +32,9 @@ public class SimpleFpsCounter : MonoBehaviour
 	{
 		infoRect = ConvertRect(InfoRect);
 		
-		style.fontSize = 32;
+		style.fontSize = (int)FontSize;
 		style.fontStyle = FontStyle.Bold;
+		style.normal.textColor = FontColor;
 	}
 	
 	private Rect ConvertRect(Rect relativeRect)

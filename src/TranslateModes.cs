@@ -24,7 +24,7 @@ public class TranslateModes : MonoBehaviour {
 			string buf = Localizator.GetString(Key);
 			textItem.text = buf.Length > 0 ? buf : NameValue;
 		}
-		else
+		else if(textItem != null)
 		{
 			textItem.text = NameValue;
 		}

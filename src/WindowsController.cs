@@ -193,7 +193,7 @@ public class WindowsController : MonoBehaviour
 	{
 		bonusWanted = false;
 		// Today's bonus already taken and the country hint already seen: the dialog would do nothing.
-		if (PlayerPrefsHelper.HasKey("DailyBonus") && PlayerPrefsHelper.GetInt("DailyBonus", 0) == DateTime.Now.Day && PlayerPrefs.HasKey("StartGameTutorialFirst"))
+		if (PlayerPrefsHelper.HasKey("DailyBonus") && PlayerPrefsHelper.GetInt("DailyBonus", 0) == (int)DateTime.Today.ToOADate() && PlayerPrefs.HasKey("StartGameTutorialFirst"))
 			return;
 		playSound("bonus");
 		BonusDialog.ShowWindows();

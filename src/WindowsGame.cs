@@ -19,8 +19,9 @@ public class WindowsGame : MonoBehaviour {
 
     public virtual void ShowWindows() {
         gameObject.SetActive(true);
-        StopCoroutine(Showing());
-        StartCoroutine(Showing());
+        StopCoroutine("Hiding");
+        StopCoroutine("Showing");
+        StartCoroutine("Showing");
     }
 
     public bool isActive
@@ -76,8 +77,9 @@ public class WindowsGame : MonoBehaviour {
         if(gameObject.activeInHierarchy) {
             if(WinStartCloseEvent != null)
                 WinStartCloseEvent();
-            StopCoroutine(Hiding());
-            StartCoroutine(Hiding());
+            StopCoroutine("Showing");
+            StopCoroutine("Hiding");
+            StartCoroutine("Hiding");
         }
     }
 

@@ -314,6 +314,11 @@ public class MenuJobTests : GameTest
 		// The offer, shown again after 90 s, logs its timer; the mode picture logs "CheckVirus!".
 		Do("click Play", "wait 91", "click ModeBack", "click Play", "click ModeImage");
 		Assert.Equal(new[] { "Timer 90" }, Logs().Skip(count));
+
+		// The filter's own key as a word is one more entry of the list.
+		Do("click BtnSetting", "type InputField filter");
+		Assert.True(DeviceConsole.SETFIL["filter"]);
+		Assert.Equal(new[] { "Timer", "filter" }, Find("settingPanel").GetComponentsInChildren<Text>().Where(t => t.name == "Label" && t.transform.parent.parent.name == "Label").Select(t => t.text));
 	}
 
 	// The banner's buy without a store: the no-network popup freezes the countdown until tapped.

@@ -28,7 +28,7 @@ public class SceneHelperTests : GameTest
 		Assert.InRange(title.GetComponent<RectTransform>().anchoredPosition.y, 330f, 370f);
 
 		Do("wait 1.5");
-		Assert.InRange(title.alpha, 0.99f, 1f);
+		Assert.Equal(1f, title.alpha);
 		Assert.Equal(300f, title.GetComponent<RectTransform>().anchoredPosition.y, 3);
 		Assert.Null(music.GetComponent<AudioFader>());
 		Assert.Equal(music.GetComponent<CustomMusicSource>().MaxVolume, music.volume);
