@@ -3,8 +3,8 @@
  * optionally after a delay, and optionally picking a random clip from LoopSounds on every cycle.
  * Start caches the source and subscribes to UserSettings events, then either schedules
  * Play_Internal or leaves the source disabled until Play is called. Update polls the game menu
- * every frame: a pause, loss or win state pauses playback. Once the menu state returns to None,
- * playback resumes only if Pause found the source playing.
+ * every frame: a pause, loss or win state pauses playback. Once the menu state returns to Normal,
+ * playback goes on only if Pause found the source playing or a loop cycle pending.
  */
 using System;
 using UnityEngine;
@@ -74,6 +74,12 @@ public class CustomAudioSource : MonoBehaviour
         else
             Destroy(this);
 	}
+
+    void OnEnable()
+    {
+        if (source)
+            Subscribe();
+    }
 
     void OnDisable()
     {
@@ -161,13 +167,14 @@ public class CustomAudioSource : MonoBehaviour
 	public void Pause () 
 	{
 		// Cancels the pending loop cycle so the timer can't restart a paused sound.
+		bool loopPending = IsInvoking ("Play");
 		CancelInvoke ("Play");
 		if (!source)
 			source = GetComponent<AudioSource>();
 
-		if(source.isPlaying){
-			// Set only when something was actually playing, so Resume won't start a source that
-			// was idle.
+		if(source.isPlaying || loopPending){
+			// Set only when something was actually playing or a loop cycle was pending, so Resume
+			// won't start a source that was idle.
 			needToContinue = true;
 		}
 
@@ -181,7 +188,10 @@ public class CustomAudioSource : MonoBehaviour
 
 		if (needToContinue) {
 			needToContinue = false;
-			Play_Internal ();
+			// Goes on from where the sound stopped; the loop's next cycle is scheduled again.
+			source.UnPause ();
+			if (CustomLoop)
+				Invoke ("Play", LoopInterval);
 		}
 	}
 }

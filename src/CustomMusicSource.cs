@@ -30,7 +30,8 @@ public class CustomMusicSource : MonoBehaviour
 
     /// <summary>
     /// Playhead to return to on resume; with fading it is set past the pause point because audio
-    /// keeps running during the fade-out: paused at 30 s with FadeTime 1.5, it resumes at 31.5 s.
+    /// keeps running during the fade-out: paused at 30 s with FadeTime 1.5, it resumes at 31.5 s
+    /// (at the clip's end at the latest).
     /// </summary>
     float wait_time;
 
@@ -43,6 +44,8 @@ public class CustomMusicSource : MonoBehaviour
     void Start()
     {
         SetSource();
+        if(MusicPlayer.Instance)
+            HandleMusicVolumeChanged();
         SetStartFade();
         UserSettings.MusicChanged += HandleMusicChanged;
         UserSettings.MusicVolumeChanged += HandleMusicVolumeChanged;
@@ -63,7 +66,6 @@ public class CustomMusicSource : MonoBehaviour
                 AMEvents.AMEvents.PauseEvent += HandlePauseEvent;
                 AMEvents.AMEvents.ResumeEvent += HandleResumeEvent;
             }
-            HandleMusicVolumeChanged();
         }
         s.Play();
     }
@@ -183,8 +185,9 @@ public class CustomMusicSource : MonoBehaviour
             Destroy(gameObject);
         }
 
-		// While NMenu.Instance exists, volume is reapplied from settings every frame.
-		if (NMenu.Instance)
+		// While NMenu.Instance exists, volume is reapplied from settings every frame, unless the
+		// track is held or fading.
+		if (NMenu.Instance && !Wait && !fader)
 			s.volume = MaxVolume = UserSettings.MusicVolume*MusicPlayer.Instance.Volume;
     }
 
@@ -234,7 +237,7 @@ public class CustomMusicSource : MonoBehaviour
 		if (Fade)
 		{
             SetFader(s.volume, 0, false);
-            wait_time = s.time + FadeTime;
+            wait_time = Mathf.Min(s.time + FadeTime, Clip.length);
 		}
 		else
         {

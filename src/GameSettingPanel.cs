@@ -16,8 +16,8 @@ public class GameSettingPanel : MonoBehaviour
 	public UISlider Sound;
 	
 	/// <summary>
-	/// Starts at the saved volume, so a volume loaded as zero is restored as zero; otherwise slider
-	/// 0.6, mute, unmute gives 0.6 again.
+	/// Starts at the saved volume (0.5 when it is zero, so unmute brings sound back); slider 0.6,
+	/// mute, unmute gives 0.6 again.
 	/// </summary>
 	float prevValueMus;
 	float prevValueSound;
@@ -27,8 +27,8 @@ public class GameSettingPanel : MonoBehaviour
 		Music.value = UserSettings.MusicVolume;
 		Sound.value = UserSettings.SoundVolume;
 		
-		prevValueMus = Music.value;
-		prevValueSound = Sound.value;
+		prevValueMus = Music.value > 0 ? Music.value : 0.5f;
+		prevValueSound = Sound.value > 0 ? Sound.value : 0.5f;
 		
 		
 		if (Music.value > 0)

@@ -132,6 +132,8 @@ public class MusicPlayer : MonoBehaviour {
 
 	public void Play(AudioClip clip)
 	{
+		if (current_track != null)
+			current_track.Stop();
 		PlayClip(clip);
 	}
 
@@ -242,6 +244,9 @@ public class MusicPlayer : MonoBehaviour {
 		{
 			CDebug.Log("MP: Track End Event");
 		}
+		// A track replaced by Play(clip) ends after the new one started: the new one stays.
+		if (source != current_track)
+			return;
 		// Cleared first, so the following Play picks a fresh clip instead of stopping again.
 		current_track = null;
 

@@ -22,6 +22,11 @@ public class MusicVolumeBar : MonoBehaviour
         UserSettings.MusicChanged += HandleMusicChanged;
     }
 
+    void OnDestroy()
+    {
+        UserSettings.MusicChanged -= HandleMusicChanged;
+    }
+
     void HandleMusicChanged()
     {
         if (UserSettings.MusicEnabled)

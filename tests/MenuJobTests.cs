@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -116,7 +117,8 @@ public class MenuJobTests : GameTest
 	}
 
 	// Job 10, the menu scene's template: hidden beside the game's menus, normal once the SDK is
-	// ready; the music volume bar slid to 0 and back runs its music handlers.
+	// ready; the music volume bar slid to 0 and back runs its music handlers, and leaves the
+	// settings' event with its menu.
 	[Fact]
 	public void NMenuStaysHiddenAndRunsTheMusicHandlersOfTheVolumeBar()
 	{
@@ -130,6 +132,12 @@ public class MenuJobTests : GameTest
 		Do("slide GSMusicSlider 0.4");
 		Assert.True(UserSettings.MusicEnabled);
 		Assert.Equal(0.4f, UserSettings.MusicVolume);
+
+		// Back in the menu after a game, the first menu's bar no longer follows the music setting.
+		Do("click SettingsClose", "click Play", "click Next", "click Difficulty0", "wait 0.1", "send NGameMenu OnLost", "key escape", "wait 0.1");
+		Assert.Equal("menu", SceneManager.GetActiveScene().name);
+		Delegate handlers = (Delegate)typeof(UserSettings).GetField("MusicChanged", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+		Assert.DoesNotContain(handlers.GetInvocationList(), h => h.Target is UnityEngine.Object && !(UnityEngine.Object)h.Target);
 	}
 
 	// Job 10, the game scene's template: hidden, normal once loaded; the ad of the offer left open

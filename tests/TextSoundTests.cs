@@ -107,6 +107,41 @@ public class TextSoundTests : GameTest
 		Assert.Equal(0.6f, track.volume, 3);
 	}
 
+	// Job 24, music switched off (NMenu's handler, as the volume bar calls it): the menu's track
+	// fades out and stays silent, and the game's track starts silent.
+	[Fact]
+	public void MusicSwitchedOffStaysSilentInTheMenuAndFromTheGamesStart()
+	{
+		Start("wait 2", "send NMenu OnMusicEnabledButton_Click", "wait 3");
+		AudioSource menu = Find<AudioSource>("MusicPlayer/menu_track");
+		Assert.True(menu.GetComponent<CustomMusicSource>().Wait);
+		Assert.Equal(0f, menu.volume);
+
+		Do(NewVirusGame.Take(5).Concat(new[] { "wait 2" }).ToArray());
+		AudioSource game = Find<AudioSource>("MusicPlayer/game_track");
+		Assert.True(game.GetComponent<CustomMusicSource>().Wait);
+		Assert.Equal(0f, game.volume);
+	}
+
+	// Job 24, the looping ambience through the game menu's pause (Escape, and Escape again): paused
+	// mid-clip it goes on from where it stopped; paused between two cycles, the loop goes on.
+	[Fact]
+	public void AmbienceGoesOnAfterThePause()
+	{
+		Start(NewVirusGame.Take(5).ToArray());
+		AudioSource ambience = Find<AudioSource>("Ambience");
+		Do("wait 0.1");
+		float time = ambience.time;
+		Assert.True(ambience.isPlaying && time > 0f);
+		Do("key escape", "wait 1");
+		Assert.False(ambience.isPlaying);
+		Do("key escape");
+		Assert.True(ambience.isPlaying && ambience.time >= time, "goes on at " + ambience.time + ", paused at " + time);
+
+		Do("wait 5", "key escape", "wait 1", "key escape");
+		Assert.Contains("Sound: virus_popup_infect\n", Printed(() => Do("wait 25")));
+	}
+
 	// The news (bar and queue) of the running game.
 	static string[] News(NewsController news)
 	{

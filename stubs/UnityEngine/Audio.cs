@@ -102,6 +102,12 @@ namespace UnityEngine
 				m_Paused = true;
 		}
 
+		// Goes on from where Pause stopped; nothing when not paused.
+		public void UnPause()
+		{
+			m_Paused = false;
+		}
+
 		void OnEnable()
 		{
 			if (m_PlayOnAwake && m_Clip != null)
