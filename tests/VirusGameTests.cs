@@ -227,7 +227,7 @@ public class VirusGameTests : GameTest
 		string errors = "";
 		Application.LogCallback log = (text, stack, type) => { if (type == LogType.Exception) errors += text + "\n"; };
 		Application.logMessageReceived += log;
-		try { Do("click Load", "wait 50", "wait 15"); }
+		try { Do("click Load", "wait 65"); }
 		finally { Application.logMessageReceived -= log; }
 		Assert.Equal("", errors);
 		Assert.Equal(0m, StaticData.NowInfected);
