@@ -127,7 +127,7 @@ public class NGameMenu : MonoBehaviour
                     break;
                 case NGameMenuState.Pause:
                     cachedTimeScale = Time.timeScale;
-                    Time.timeScale = 1f;
+                    Time.timeScale = 0f;
                     if (DebugMode)
                     {
                         CDebug.Log("TimeScale changed to " + Time.timeScale);

@@ -156,11 +156,15 @@ public class MenuJobTests : GameTest
 		Do("key escape", "wait 2");
 		Assert.Equal(NGameMenu.NGameMenuState.Normal, NGameMenu.Instance.State);
 
+		// The pause stops the game's time; the return brings back the speed it had.
+		float speed = Time.timeScale;
 		Do("app pause", "wait 5");
 		Assert.Equal(NGameMenu.NGameMenuState.Pause, NGameMenu.Instance.State);
 		Assert.True(CustomLevelLoader.AppPause);
+		Assert.Equal(0f, Time.timeScale);
 		Do("app resume");
 		Assert.Equal(NGameMenu.NGameMenuState.Normal, NGameMenu.Instance.State);
+		Assert.Equal(speed, Time.timeScale);
 	}
 
 	// Job 25.
