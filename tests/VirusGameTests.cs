@@ -139,7 +139,7 @@ public class VirusGameTests : GameTest
 		for (int i = 0; i < 2400; i++)
 		{
 			Do("wait 0");
-			foreach (Transform plane in Enumerable.Range(0, planes.childCount).Select(planes.GetChild))
+			foreach (Transform plane in planes)
 			{
 				if (!plane.gameObject.activeSelf)
 					flying.Remove(plane);
