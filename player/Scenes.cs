@@ -12,7 +12,7 @@ using static Build;
 
 public static class Scenes
 {
-	// BannerController.Show, the inspector switch of the promo banner (job 1): off unless a test
+	// BannerController.Show, the inspector switch of the promo banner: off unless a test
 	// sets it or the environment has PROMO_BANNER=1.
 	public static bool PromoBanner = Environment.GetEnvironmentVariable("PROMO_BANNER") == "1";
 
@@ -91,7 +91,7 @@ public static class Scenes
 			Add<AudioSource>("Source" + i, sounder.transform).playOnAwake = false;
 		MusicPlayer music = Add<MusicPlayer>("MusicPlayer", saves.transform);
 		music.TrackPrefab = Resources.Load<GameObject>("Prefab/MusicTrack");
-		// The track waits on the app's pause while the game menu pauses (JOBS.md 24: "wait on pause").
+		// The track waits on the app's pause while the game menu pauses.
 		music.OnPauseWait = true;
 
 		GameObject offer = Ui("SpecialOfferWindow", null, typeof(Canvas));

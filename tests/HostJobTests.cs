@@ -1,5 +1,5 @@
-// Jobs 2 (new virus game), 8 (exit), 11 (map loading), 7 (quit saves) and 27 (the map's camera),
-// driven through the host's own scenes and input.
+// A new virus game, exit, map loading, quit saves and the map's camera, driven through the host's
+// own scenes and input.
 using System;
 using System.IO;
 using System.Linq;
@@ -10,7 +10,7 @@ using Xunit;
 
 public class HostJobTests : GameTest
 {
-	// Job 2, with the difficulty rule (0/1/2 → 0.2/0.5/0.8) as its grouped cases.
+	// A new game, with the difficulty rule (0/1/2 → 0.2/0.5/0.8) as its grouped cases.
 	[Theory]
 	[InlineData(0, 0, 0.2f, "Classic", "Infect the whole world, starting from any country.")]
 	[InlineData(1, 1, 0.5f, "Fast virus", "The virus spreads faster from the start, but the cure comes sooner too.")]
@@ -37,7 +37,7 @@ public class HostJobTests : GameTest
 		Assert.Equal(mode, PlayerPrefsHelper.GetInt("PlayMode", -1));
 	}
 
-	// Job 8: the first exit asks to rate; vote goes to the store page (no page is known for this
+	// The first exit asks to rate; vote goes to the store page (no page is known for this
 	// build's bundle id), then the program ends.
 	[Fact]
 	public void ExitFirstAsksToRateThenVoteQuits()
@@ -73,7 +73,7 @@ public class HostJobTests : GameTest
 		Assert.DoesNotContain("OpenURL", output);
 	}
 
-	// Job 11: the loading screen counts up with a tip, then the countries are set up and the
+	// The loading screen counts up with a tip, then the countries are set up and the
 	// main interface shows.
 	[Fact]
 	public void MapLoadingShowsProgressAndTipsThenTheMainInterface()
@@ -120,7 +120,7 @@ public class HostJobTests : GameTest
 		Assert.Equal("Flu", StaticData.NowVirus.NameVirus);
 	}
 
-	// Job 27, CameraMoveScale: a finger dragged over the map moves the camera the other way; a pinch
+	// CameraMoveScale: a finger dragged over the map moves the camera the other way; a pinch
 	// zooms, clamped to 4..10, and the camera stays within the bounds of that zoom.
 	[Fact]
 	public void DragMovesTheCameraAndPinchZoomsWithinTheMapsBounds()

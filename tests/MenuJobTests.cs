@@ -1,4 +1,4 @@
-// Menu jobs (JOBS.md 3, 4, 5, 6, 10, 25, 26) driven through the host, then the rules they rest on.
+// The menu driven through the host, then the rules it rests on.
 using System;
 using System.IO;
 using System.Linq;
@@ -31,7 +31,6 @@ public class MenuJobTests : GameTest
 		Host.Start();
 	}
 
-	// Job 3.
 	[Fact]
 	public void LockedModesShowTheLockAndNextOnOneStartsARefusedPurchase()
 	{
@@ -54,7 +53,6 @@ public class MenuJobTests : GameTest
 		Assert.NotNull(Find("LevelPanel"));
 	}
 
-	// Job 4.
 	[Fact]
 	public void ShopShowsPricesRefusesAPurchaseAndRestoresBehindALoadingOverlay()
 	{
@@ -76,7 +74,6 @@ public class MenuJobTests : GameTest
 		Assert.NotNull(Find("MainPanel"));
 	}
 
-	// Job 5.
 	[Fact]
 	public void SpecialOfferShowsOncePer90SecondsBuyIsRefusedAndCloseShowsAnAd()
 	{
@@ -93,7 +90,6 @@ public class MenuJobTests : GameTest
 		Assert.Null(Find("SpecialOfferPanel"));
 	}
 
-	// Job 6.
 	[Fact]
 	public void SettingsAreSavedOnCloseAndBackAfterARestart()
 	{
@@ -116,7 +112,7 @@ public class MenuJobTests : GameTest
 		Assert.Equal(0f, Find<AudioSource>("Ambience").volume);
 	}
 
-	// Job 10, the menu scene's template: hidden beside the game's menus, normal once the SDK is
+	// The menu scene's template: hidden beside the game's menus, normal once the SDK is
 	// ready; the music volume bar slid to 0 and back runs its music handlers, and leaves the
 	// settings' event with its menu.
 	[Fact]
@@ -140,7 +136,7 @@ public class MenuJobTests : GameTest
 		Assert.DoesNotContain(handlers.GetInvocationList(), h => h.Target is UnityEngine.Object && !(UnityEngine.Object)h.Target);
 	}
 
-	// Job 10, the game scene's template: hidden, normal once loaded; the ad of the offer left open
+	// The game scene's template: hidden, normal once loaded; the ad of the offer left open
 	// into the game forces a pause (Escape ends it), so does the application's pause until it
 	// comes back.
 	[Fact]
@@ -167,7 +163,6 @@ public class MenuJobTests : GameTest
 		Assert.Equal(speed, Time.timeScale);
 	}
 
-	// Job 25.
 	[Fact]
 	public void DebugConsoleListsLogsTogglesTypesAndSavesTheLog()
 	{
@@ -198,7 +193,6 @@ public class MenuJobTests : GameTest
 		return Find("LogContainer").GetComponentsInChildren<Text>().Where(t => t.name == "TextLoG").Select(t => t.text).ToArray();
 	}
 
-	// Job 26.
 	[Fact]
 	public void PromoBannerBuyIsRefusedAndGoesToTheMenu()
 	{

@@ -1,4 +1,4 @@
-// The rules the game's jobs rest on, through the first commit's own code (and the Virus class):
+// The rules the game rests on, through the first commit's own code (and the Virus class):
 // the shipped data, the save strings, a country's infection, damage and healing, the three endings
 // and the virus's levels.
 using System;

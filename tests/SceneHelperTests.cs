@@ -1,4 +1,4 @@
-// Job 27: the scene helpers do their part, frame by frame, where the host places them.
+// The scene helpers do their part, frame by frame, where the host places them.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -4,7 +4,7 @@ using Xunit;
 
 public class StartTests : GameTest
 {
-	// Job 1: the start scene's objects stay, the menu shows its main panel with the special offer
+	// The start scene's objects stay, the menu shows its main panel with the special offer
 	// over it, and the template menu's own buttons stay hidden.
 	[Fact]
 	public void StartLoadsThePersistentObjectsThenTheMenu()

@@ -1,6 +1,5 @@
-// Texts and sounds through the host: the language list (job 9), the news bar (16), sounds and
-// music (24); then the rules they rest on: news placeholders, Translator's fallback, Sounder's
-// silence.
+// Texts and sounds through the host: the language list, the news bar, sounds and music; then the
+// rules they rest on: news placeholders, Translator's fallback, Sounder's silence.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -28,7 +27,7 @@ public class TextSoundTests : GameTest
 		return output.ToString();
 	}
 
-	// Job 9: the list in the settings window shows the table's languages; picking Russian
+	// The list in the settings window shows the table's languages; picking Russian
 	// translates the texts and captions shown after.
 	[Fact]
 	public void PickingALanguageTranslatesTheTextsShownAfter()
@@ -44,7 +43,7 @@ public class TextSoundTests : GameTest
 		Assert.Equal("Далее", Find<Text>("NextText").text);
 	}
 
-	// Job 16: after India's infection its event news and random news (one naming the virus) run
+	// After India's infection its event news and random news (one naming the virus) run
 	// along the bar with the names filled in.
 	[Fact]
 	public void NewsRunAlongTheBarWithTheCountryAndVirusNames()
@@ -64,7 +63,7 @@ public class TextSoundTests : GameTest
 		Assert.DoesNotContain(shown, n => n.Contains("<"));
 	}
 
-	// Job 24: bonus, taps (menu and game), popups and evolve sound through Sounder; the menu track,
+	// Bonus, taps (menu and game), popups and evolve sound through Sounder; the menu track,
 	// then the game track play at the music volume; the track waits while the application is
 	// paused and goes on when it comes back.
 	[Fact]
@@ -107,7 +106,7 @@ public class TextSoundTests : GameTest
 		Assert.Equal(0.6f, track.volume, 3);
 	}
 
-	// Job 24, music switched off (NMenu's handler, as the volume bar calls it): the menu's track
+	// Music switched off (NMenu's handler, as the volume bar calls it): the menu's track
 	// fades out and stays silent, and the game's track starts silent.
 	[Fact]
 	public void MusicSwitchedOffStaysSilentInTheMenuAndFromTheGamesStart()
@@ -123,7 +122,7 @@ public class TextSoundTests : GameTest
 		Assert.Equal(0f, game.volume);
 	}
 
-	// Job 24, the looping ambience through the game menu's pause (Escape, and Escape again): paused
+	// The looping ambience through the game menu's pause (Escape, and Escape again): paused
 	// mid-clip it goes on from where it stopped; paused between two cycles, the loop goes on.
 	[Fact]
 	public void AmbienceGoesOnAfterThePause()

@@ -1,5 +1,5 @@
-// The game scene's jobs driven through the host: start of the infection (12), spread and deaths
-// (13), continue a saved game (7).
+// The game scene driven through the host: start of the infection, spread and deaths, continue a
+// saved game.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -26,7 +26,7 @@ public class VirusGameTests : GameTest
 		return Find("ForSelecting").GetComponentsInChildren<Image>().ToArray();
 	}
 
-	// Job 12, mode 0: the player picks the country and taps its "play" popup.
+	// Mode 0: the player picks the country and taps its "play" popup.
 	[Fact]
 	public void ClickingACountryAndItsPlayPopupStartsTheInfection()
 	{
@@ -65,7 +65,7 @@ public class VirusGameTests : GameTest
 		Assert.NotEqual("", Find<Text>("NewsBar/News").text);
 	}
 
-	// Job 13: with spread, sea and air levels and a little lethality bought, the days carry the
+	// With spread, sea and air levels and a little lethality bought, the days carry the
 	// virus to the neighbours and over the routes, close ports and kill; the world window sums it up.
 	[Fact]
 	public void DaysSpreadTheVirusOverLandSeaAndAirThenPortsCloseAndPeopleDie()
@@ -124,7 +124,7 @@ public class VirusGameTests : GameTest
 		Do("click WorldClose");
 	}
 
-	// Job 13's airplanes: only a plane that leaves an infected country may carry the virus (red).
+	// The airplanes: only a plane that leaves an infected country may carry the virus (red).
 	[Fact]
 	public void OnlyPlanesFromInfectedCountriesCarryTheVirus()
 	{
@@ -156,7 +156,7 @@ public class VirusGameTests : GameTest
 		Assert.True(carriers > 0 && fromHealthy > 0, carriers + " carriers, " + fromHealthy + " from healthy countries");
 	}
 
-	// Job 7: save & exit from the in-game menu; after a restart Play offers new/load, and Load brings
+	// Save & exit from the in-game menu; after a restart Play offers new/load, and Load brings
 	// back the countries, counters, date, virus name and progress.
 	[Fact]
 	public void SaveAndExitThenLoadAfterARestartContinuesTheGame()
@@ -194,7 +194,7 @@ public class VirusGameTests : GameTest
 		Assert.True(StaticData.NowDate > date, "the loaded game runs on");
 	}
 
-	// Job 12, the paid modes start by themselves in their country, with their starting levels and
+	// The paid modes start by themselves in their country, with their starting levels and
 	// cure speed.
 	[Theory]
 	[InlineData(2, "Индия", Modification.aeros, 1f)]

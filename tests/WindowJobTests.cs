@@ -1,4 +1,4 @@
-// Game windows through the host: jobs 14, 15, 17-23, then the rules they rest on.
+// Game windows through the host, then the rules they rest on.
 using System;
 using System.IO;
 using System.Linq;
