@@ -76,7 +76,7 @@ public class CameraMoveScale : MonoBehaviour {
 
                             if (AXIS.magnitude > 5)
                             {
-                                AXISCurrent = (Vector3)(touch.deltaPosition);
+                                AXISCurrent = touch.deltaPosition;
                                 endPos = mainCamera.transform.position - AXISCurrent * 0.35f;
                                 delta = AXISCurrent / 10000f;
                                 moved = true;

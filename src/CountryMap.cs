@@ -131,9 +131,9 @@ public class CountryMap : MonoBehaviour, IPointerClickHandler
     {
         infoCountry = StaticData.Countries[gameObject.name];
 
-        _NowInfected = new decimal(0);
+        _NowInfected = 0;
         _NowHealthy = infoCountry.population;
-        _NowDead = new decimal(0);
+        _NowDead = 0;
 
         _NowGivedMoney = 0;
 
@@ -210,7 +210,7 @@ public class CountryMap : MonoBehaviour, IPointerClickHandler
 
 
             //Infect random country
-            float vChance = ((inf / StaticData.NowVirus.GetFullInfectivity()) * GetPerInfected * StaticData.NowVirus.NowModifics[0] * 0.08f);
+            float vChance = ((inf / StaticData.NowVirus.GetFullInfectivity()) * GetPerInfected * StaticData.NowVirus.NowModifics[Modification.speedingVirus] * 0.08f);
             float rCountry = UnityEngine.Random.Range(0f, 1f);
 
             if (rCountry < vChance)
@@ -746,7 +746,7 @@ public class CountryMap : MonoBehaviour, IPointerClickHandler
             s_RD *= 0.2f;
         }
 
-        maxPoints = (int)((float)s_RD * 2800);
+        maxPoints = (int)(s_RD * 2800);
 
         AllPoints.AddRange(Parent.GetPoints(maxPoints));
         maxPoints = AllPoints.Count;

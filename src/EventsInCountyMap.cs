@@ -43,7 +43,7 @@ public class EventsInCountyMap {
 
         if (inf > 0.5f)
         {
-            switch ((int)UnityEngine.Random.Range(0, 2))
+            switch (UnityEngine.Random.Range(0, 2))
             {
                 case 0:
                     {
@@ -63,7 +63,7 @@ public class EventsInCountyMap {
 
         if (inf > 0.6f)
         {
-            switch ((int)UnityEngine.Random.Range(0, 2))
+            switch (UnityEngine.Random.Range(0, 2))
             {
                 case 0:
                     {
@@ -89,7 +89,7 @@ public class EventsInCountyMap {
 
         if (Country.GetPerDead > 0.7f)
         {
-            switch ((int)UnityEngine.Random.Range(0, 2))
+            switch (UnityEngine.Random.Range(0, 2))
             {
                 case 0:
                     {

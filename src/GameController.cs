@@ -480,8 +480,8 @@ public class GameController : MonoBehaviour
             {
                 if (InfectedCountries.Count != 0 && rndCountry != null)
                 {
-                    int type = rndDNA <= 2 ? 4 : 3;
-                    popupController.ShowPopup(true, (PopupType)type, rndDNA, rndCountry);
+                    PopupType type = rndDNA <= 2 ? PopupType.VPIN2 : PopupType.VPIN1;
+                    popupController.ShowPopup(true, type, rndDNA, rndCountry);
                 }
             }
             else
@@ -586,8 +586,8 @@ public class GameController : MonoBehaviour
     /// </summary> 
     public void WhatHappend()
     {
-        float ResultDead = (float)(double)(StaticData.NowDead / StaticData.FullPopulation);
-        float ResultInfect = (float)(double)(StaticData.NowInfected / StaticData.FullPopulation);
+        float ResultDead = (float)(StaticData.NowDead / StaticData.FullPopulation);
+        float ResultInfect = (float)(StaticData.NowInfected / StaticData.FullPopulation);
 
         if (StaticData.NowDead > 1000000000) 
         {

@@ -147,16 +147,16 @@ public class MapController : MonoBehaviour {
 				StaticData.SpeedMedicalResearch = 1f;
 				break;
 			case 1:
-				StaticData.VirusProgressForStart [(int)Modification.speedingVirus]++;
-				StaticData.VirusProgressForStart [(int)Modification.contagiousness]++;
-				StaticData.VirusProgressForStart [(int)Modification.incubationPeriod]++;
+				StaticData.VirusProgressForStart [Modification.speedingVirus]++;
+				StaticData.VirusProgressForStart [Modification.contagiousness]++;
+				StaticData.VirusProgressForStart [Modification.incubationPeriod]++;
 				StaticData.SpeedMedicalResearch = 1.05f;
 				break;
 			case 2:
-				StaticData.VirusProgressForStart [(int)Modification.aeros]++;
-				StaticData.VirusProgressForStart [(int)Modification.immuneSystem]++;
-				StaticData.VirusProgressForStart [(int)Modification.incubationPeriod]++;
-				StaticData.VirusProgressForStart [(int)Modification.chainFailure]++;
+				StaticData.VirusProgressForStart [Modification.aeros]++;
+				StaticData.VirusProgressForStart [Modification.immuneSystem]++;
+				StaticData.VirusProgressForStart [Modification.incubationPeriod]++;
+				StaticData.VirusProgressForStart [Modification.chainFailure]++;
 				StaticData.SpeedMedicalResearch = 1f;
 				CountryMap staticDataCountryForStartIndia = null;
 				foreach (var item in Countries) {
@@ -170,18 +170,18 @@ public class MapController : MonoBehaviour {
 				}
 				break;
 			case 3:
-				StaticData.VirusProgressForStart [(int)Modification.mutations]++;
-				StaticData.VirusProgressForStart [(int)Modification.paralyze]++;
-				StaticData.VirusProgressForStart [(int)Modification.speedingVirus]++;
-				StaticData.VirusProgressForStart [(int)Modification.limitPatientsKill]++;
-				StaticData.VirusProgressForStart [(int)Modification.limitHelicopterDeath]++;
+				StaticData.VirusProgressForStart [Modification.mutations]++;
+				StaticData.VirusProgressForStart [Modification.paralyze]++;
+				StaticData.VirusProgressForStart [Modification.speedingVirus]++;
+				StaticData.VirusProgressForStart [Modification.limitPatientsKill]++;
+				StaticData.VirusProgressForStart [Modification.limitHelicopterDeath]++;
 				StaticData.SpeedMedicalResearch = 1.1f;
 				break;
 			case 4:
-				StaticData.VirusProgressForStart [(int)Modification.speedingVirus]++;
-				StaticData.VirusProgressForStart [(int)Modification.advertisingVirus]++;
-				StaticData.VirusProgressForStart [(int)Modification.chainFailure]++;
-				StaticData.VirusProgressForStart [(int)Modification.limitPatientsKill]++;
+				StaticData.VirusProgressForStart [Modification.speedingVirus]++;
+				StaticData.VirusProgressForStart [Modification.advertisingVirus]++;
+				StaticData.VirusProgressForStart [Modification.chainFailure]++;
+				StaticData.VirusProgressForStart [Modification.limitPatientsKill]++;
 				StaticData.SpeedMedicalResearch = 1.25f;
 				CountryMap staticDataCountryForStartUs = null;
 				foreach (var item in Countries) {
@@ -197,10 +197,10 @@ public class MapController : MonoBehaviour {
 				}
 				break;
 			case 5:
-				StaticData.VirusProgressForStart [(int)Modification.desinformation]++;
-				StaticData.VirusProgressForStart [(int)Modification.speedingVirus]++;
-				StaticData.VirusProgressForStart [(int)Modification.liquidVace]++;
-				StaticData.VirusProgressForStart [(int)Modification.chainFailure]++;
+				StaticData.VirusProgressForStart [Modification.desinformation]++;
+				StaticData.VirusProgressForStart [Modification.speedingVirus]++;
+				StaticData.VirusProgressForStart [Modification.liquidVace]++;
+				StaticData.VirusProgressForStart [Modification.chainFailure]++;
 				StaticData.SpeedMedicalResearch = 1;
 				CountryMap staticDataCountryForStart = null;
 				foreach (var item in Countries) {

@@ -85,10 +85,10 @@ public class MenuWindow : WindowsGame {
         base.OnEnable();
         if(SavesController.current.HasSave()) {
             LoadButton.interactable = true;
-            LoadButton.GetComponentInChildren<Text>().color = new Color(1f, 1f, 1f, 1f);
+            LoadButton.GetComponentInChildren<Text>().color = enabColor;
         } else {
             LoadButton.interactable = false;
-            LoadButton.GetComponentInChildren<Text>().color = new Color(1f, 1f, 1f, 0.5f);
+            LoadButton.GetComponentInChildren<Text>().color = disabColor;
         }
     }
 }

@@ -450,7 +450,7 @@ public class NGameMenu : MonoBehaviour
                 uISprite2.keepAspectRatio = UIWidget.AspectRatioSource.BasedOnHeight;
             }
         }
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         if (NMenu.AutoUnlock)
         {
             _nextLevel = Application.loadedLevel + 1;
@@ -493,7 +493,7 @@ public class NGameMenu : MonoBehaviour
     private UIWidget LoadChildWidget(string name)
     {
         Transform transform = TemplateRoot.transform.Find(name);
-        if ((bool)transform)
+        if (transform)
         {
             return transform.GetComponent<UIWidget>();
         }
@@ -665,7 +665,7 @@ public class NGameMenu : MonoBehaviour
 
     public void OnPlayBackButton_Click()
     {
-        if (state != 0)
+        if (state != NGameMenuState.Normal)
         {
             state = NGameMenuState.Normal;
         }

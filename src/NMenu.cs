@@ -241,7 +241,7 @@ public class NMenu : MonoBehaviour
         }
         UserSettings.ReadPrefs();
         state = NMenuState.Loading;
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         if (!InitComplete)
         {
             StartCoroutine(WaitingForLocalizator());
@@ -316,7 +316,7 @@ public class NMenu : MonoBehaviour
         {
             BannerSetter = GetComponent<BannerSetup>();
         }
-        if ((bool)SettingsPanel)
+        if (SettingsPanel)
         {
             SettingsPanel.SetActive(false);
         }
@@ -329,7 +329,7 @@ public class NMenu : MonoBehaviour
     private UIWidget LoadChildWidget(string name)
     {
         Transform transform = TemplateRoot.transform.Find(name);
-        if ((bool)transform)
+        if (transform)
         {
             return transform.GetComponent<UIWidget>();
         }
@@ -422,7 +422,7 @@ public class NMenu : MonoBehaviour
     private void ShowNormal()
     {
         DisableAllControls();
-        if ((bool)SettingsPanel)
+        if (SettingsPanel)
         {
             SettingsPanel.SetActive(false);
             if (StatisticPanel != null)
@@ -466,7 +466,7 @@ public class NMenu : MonoBehaviour
     private void ShowSettings()
     {
         DisableAllControls();
-        if ((bool)SettingsPanel)
+        if (SettingsPanel)
         {
             SettingsPanel.SetActive(true);
         }
@@ -478,7 +478,7 @@ public class NMenu : MonoBehaviour
     private void ShowLoading()
     {
         DisableAllControls();
-        if ((bool)LoadingIndicator)
+        if (LoadingIndicator)
         {
             LoadingIndicator.SetActive(true);
         }
@@ -521,11 +521,11 @@ public class NMenu : MonoBehaviour
         musicEnabledButton.SetActive(!enable);
         soundDisabledButton.SetActive(!enable);
         musicDisabledButton.SetActive(!enable);
-        if ((bool)LoadingLabel)
+        if (LoadingLabel)
         {
             LoadingLabel.SetActive(!enable);
         }
-        if ((bool)LoadingIndicator)
+        if (LoadingIndicator)
         {
             LoadingIndicator.SetActive(!enable);
         }

@@ -81,9 +81,9 @@ public class Popup : MonoBehaviour, IPointerDownHandler {
 		StartCoroutine(CWait(false));
 	}
 	void SetColorParticle(){
-		if ((int)myType >= 0 && (int)myType <= 2) {
+		if (myType >= PopupType.APIN1 && myType <= PopupType.APIN3) {
 			part.startColor = Color.green;
-		} else if ((int)myType >= 3 && (int)myType <= 5) {
+		} else if (myType >= PopupType.VPIN1 && myType <= PopupType.VPIN3) {
 			part.startColor = Color.green;
 		} else {
 			Color yellow = Color.yellow;

@@ -42,14 +42,14 @@ public class ShipPort : MonoBehaviour {
 		get{ 
 			int earchWay = 0;
 		    decimal preres = 0.0M;
-            int start = StaticData.VirusProgress[(int)Modification.incubationPeriod];
-			int end = StaticData.AntidotProgress[(int)Modification.incubationPeriod];
+            int start = StaticData.VirusProgress[Modification.incubationPeriod];
+			int end = StaticData.AntidotProgress[Modification.incubationPeriod];
 			if ((earchWay = end - start) < 0) {
 				float sum = 0;
 				earchWay = Mathf.Abs (earchWay);
                 for (int i = 1; i < earchWay+1; i++) {
 					int earch = end + (earchWay-i);
-					sum += StaticData.VirusAndAnidotModifications[(int)Modification.incubationPeriod][earch].infect;
+					sum += StaticData.VirusAndAnidotModifications[Modification.incubationPeriod][earch].infect;
                 }
                 preres = (Country.NowInfected / Country.FullPopulation) * (decimal)sum;                
             }

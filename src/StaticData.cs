@@ -361,10 +361,10 @@ public static class StaticData
         // isVirusGame, NowDate and NowVirus are left as they were. Only newGame, the counters and
         // the progress arrays are reset.
         newGame = true;
-        FullPopulation = new decimal(0);
-        NowInfected = new decimal(0);
-        NowHealthy = new decimal(0);
-        NowDead = new decimal(0);
+        FullPopulation = 0;
+        NowInfected = 0;
+        NowHealthy = 0;
+        NowDead = 0;
         NowDna = 0;
         NowMoney = 0;
         VirusProgress = new int[20];
