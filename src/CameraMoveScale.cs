@@ -93,8 +93,7 @@ public class CameraMoveScale : MonoBehaviour {
         else if (moved)
         {
 
-            Vector3 Start = mainCamera.transform.position;
-            mainCamera.transform.position = Vector3.Lerp(Start, endPos, Time.deltaTime);
+            mainCamera.transform.position = Vector3.Lerp(mainCamera.transform.position, endPos, Time.deltaTime);
 
             AXISCurrent -= delta;
 

@@ -782,9 +782,7 @@ public class CountryMap : MonoBehaviour, IPointerClickHandler
 
             texPosition = texPosition + new Vector2(sldCountX, sldCountY);
 
-            var q_isAlphaPoint = IsAlphaPoint((int)texPosition.x, (int)texPosition.y);
-            
-            if (!q_isAlphaPoint)
+            if (!IsAlphaPoint((int)texPosition.x, (int)texPosition.y))
             {
                 q_vec = new Vector2(q_width + rect.min.x, q_height + rect.min.y);
 
@@ -813,9 +811,7 @@ public class CountryMap : MonoBehaviour, IPointerClickHandler
     
     public string GetSaveString()
     {
-        var q_string = string.Format("{0}*{1}*{2}*{3}*{4}*{5}*{6}", gameObject.name, _NowInfected, _NowHealthy, _NowDead, (int)NowAirStatus, (int)NowShipStatus, _NowGivedMoney);
-
-        return q_string;
+        return string.Format("{0}*{1}*{2}*{3}*{4}*{5}*{6}", gameObject.name, _NowInfected, _NowHealthy, _NowDead, (int)NowAirStatus, (int)NowShipStatus, _NowGivedMoney);
     }
 
     public void LoadFromStringMass(string[] Values)

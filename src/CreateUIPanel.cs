@@ -344,9 +344,7 @@ public class CreateUIPanel : MonoBehaviour
 		var txtLog = TxtLog.GetComponent<Text>();
 		var txtLogStack = TxtLogStack.GetComponent<Text>();
 
-		var font = arialFont;
-
-		txtLog.font = txtLogStack.font = font;
+		txtLog.font = txtLogStack.font = arialFont;
 		txtLog.lineSpacing = txtLogStack.lineSpacing = 1f;
 		txtLog.fontSize = txtLogStack.fontSize = 16;
 		txtLog.fontStyle = txtLogStack.fontStyle = FontStyle.Bold;

@@ -508,8 +508,7 @@ public class GameController : MonoBehaviour
 
             while (!metka)
             {
-                CountryMap rndCountryStart = GetRandomInfectedCountry();
-                CountryMap rndCountry = rndCountryStart;
+                CountryMap rndCountry = GetRandomInfectedCountry();
 
                 if(rndCountry != null && UnityEngine.Random.Range(0f,1f) < 0.01f && rndCountry.GetNeighbour.Count > 0)
                 {

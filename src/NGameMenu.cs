@@ -207,8 +207,7 @@ public class NGameMenu : MonoBehaviour
     {
         get
         {
-            bool result = Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.WindowsWebPlayer || Application.platform == RuntimePlatform.OSXWebPlayer;
-            return result;
+            return Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.WindowsWebPlayer || Application.platform == RuntimePlatform.OSXWebPlayer;
         }
     }
 
@@ -436,18 +435,16 @@ public class NGameMenu : MonoBehaviour
         DisableAllControls(false);
         if (Screen.height > Screen.width)
         {
-            UISprite[] componentsInChildren = BannerSetter.menuWidget.GetComponentsInChildren<UISprite>();
-            foreach (UISprite uISprite in componentsInChildren)
+            foreach (UISprite sprite in BannerSetter.menuWidget.GetComponentsInChildren<UISprite>())
             {
-                uISprite.keepAspectRatio = UIWidget.AspectRatioSource.BasedOnWidth;
+                sprite.keepAspectRatio = UIWidget.AspectRatioSource.BasedOnWidth;
             }
         }
         else
         {
-            UISprite[] componentsInChildren2 = BannerSetter.menuWidget.GetComponentsInChildren<UISprite>();
-            foreach (UISprite uISprite2 in componentsInChildren2)
+            foreach (UISprite sprite in BannerSetter.menuWidget.GetComponentsInChildren<UISprite>())
             {
-                uISprite2.keepAspectRatio = UIWidget.AspectRatioSource.BasedOnHeight;
+                sprite.keepAspectRatio = UIWidget.AspectRatioSource.BasedOnHeight;
             }
         }
         Screen.sleepTimeout = SleepTimeout.NeverSleep;

@@ -234,10 +234,9 @@ public class NMenu : MonoBehaviour
         SetWidgets();
         BannerSetter.menuWidget.parent.gameObject.SetActive(true);
         DisableAllControls(false);
-        UISprite[] componentsInChildren = BannerSetter.menuWidget.GetComponentsInChildren<UISprite>();
-        foreach (UISprite uISprite in componentsInChildren)
+        foreach (UISprite sprite in BannerSetter.menuWidget.GetComponentsInChildren<UISprite>())
         {
-            uISprite.keepAspectRatio = ((Screen.height <= Screen.width) ? UIWidget.AspectRatioSource.BasedOnHeight : UIWidget.AspectRatioSource.BasedOnWidth);
+            sprite.keepAspectRatio = ((Screen.height <= Screen.width) ? UIWidget.AspectRatioSource.BasedOnHeight : UIWidget.AspectRatioSource.BasedOnWidth);
         }
         UserSettings.ReadPrefs();
         state = NMenuState.Loading;

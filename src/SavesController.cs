@@ -50,8 +50,7 @@ public class SavesController : MonoBehaviour {
 
     public bool isFirstPlay() {
         if(HasKey(SaveKeys.FirstPlay)) {
-            bool value = Convert.ToBoolean(GetValue(SaveKeys.FirstPlay));
-            return value;
+            return Convert.ToBoolean(GetValue(SaveKeys.FirstPlay));
         }
         else {
             SetFirstPlay(true);
@@ -63,8 +62,7 @@ public class SavesController : MonoBehaviour {
     }
     public bool isFirstExit() {
         if(HasKey(SaveKeys.FirstExit)) {
-            bool value = Convert.ToBoolean(GetValue(SaveKeys.FirstExit));
-            return value;
+            return Convert.ToBoolean(GetValue(SaveKeys.FirstExit));
         }
         else {
             SetFirstExit(true);
@@ -125,8 +123,7 @@ public class SavesController : MonoBehaviour {
 
     public bool TutorialVirus_isShowed() {
         if(HasKey(SaveKeys.TutorialVirus)) {
-            bool value = Convert.ToBoolean(GetValue(SaveKeys.TutorialVirus));
-            return value;
+            return Convert.ToBoolean(GetValue(SaveKeys.TutorialVirus));
         }
         else {
             SetKeyValue(SaveKeys.TutorialVirus, false.ToString());
@@ -135,8 +132,7 @@ public class SavesController : MonoBehaviour {
     }
     public bool TutorialAntidote_isShowed() {
         if(HasKey(SaveKeys.TutorialAntidote)) {
-            bool value = Convert.ToBoolean(GetValue(SaveKeys.TutorialAntidote));
-            return value;
+            return Convert.ToBoolean(GetValue(SaveKeys.TutorialAntidote));
         }
         else {
             SetKeyValue(SaveKeys.TutorialAntidote, false.ToString());

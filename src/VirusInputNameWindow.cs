@@ -13,7 +13,6 @@ public class VirusInputNameWindow : MenuDialogWindow
 
     public string GetTextInput()
     {
-        string i = Input.text.Replace(";", string.Empty);
-        return i;
+        return Input.text.Replace(";", string.Empty);
     }
 }
