@@ -37,15 +37,15 @@ public class Airport : MonoBehaviour {
     }
     public decimal GetRandomBorder {
         get {
-            int def = StaticData.AntidotProgress[3] - StaticData.VirusProgress[3],
-                now_idmodi = StaticData.AntidotProgress[3];
+            int def = StaticData.AntidotProgress[Modification.aeros] - StaticData.VirusProgress[Modification.aeros],
+                now_idmodi = StaticData.AntidotProgress[Modification.aeros];
             decimal res = 0;
             if (def < 0) {
                 float summ = 0;
                 def = Mathf.Abs(def);
                 for (int i = 1; i < def + 1; i++) {
                     int id = now_idmodi + (def - i);
-                    summ += StaticData.VirusAndAnidotModifications[3][id].infect;
+                    summ += StaticData.VirusAndAnidotModifications[Modification.aeros][id].infect;
                 }
                 res = (Country.NowInfected / Country.FullPopulation) * (decimal)summ;
             }

@@ -20,9 +20,9 @@ public class AutoClicker : MonoBehaviour
     private bool active;
     private void Awake()
     {
-        foreach (var VARIABLE in particles)
+        foreach (var particle in particles)
         {
-            VARIABLE.Stop();
+            particle.Stop();
         }
 
         // The loop runs for the object's whole life; active starts false, so nothing moves until
@@ -32,34 +32,34 @@ public class AutoClicker : MonoBehaviour
     [ContextMenu("Wait")]
     void Wait()
     {
-        foreach (var VARIABLE in particles)
+        foreach (var particle in particles)
         {
-            VARIABLE.Stop();
+            particle.Stop();
         }
     }
     [ContextMenu("WakeUp")]
 
     void WakeUp()
     {
-        foreach (var VARIABLE in particles)
+        foreach (var particle in particles)
         {
-            VARIABLE.Play();
+            particle.Play();
         }
 
     }
 
     public void TimeScaleChangedHandler(bool value)
     {
-        foreach (var VARIABLE in particles)
+        foreach (var particle in particles)
         {
             if (value)
             {
-                VARIABLE.playbackSpeed = 0f;
+                particle.playbackSpeed = 0f;
             }
             else
             {
                 // Playback speed is the inverse of nowTimeScale, so a scale of 2 gives 0.5.
-                VARIABLE.playbackSpeed = 1f / StaticData.nowTimeScale;
+                particle.playbackSpeed = 1f / StaticData.nowTimeScale;
             }
         }
         pause = value;
@@ -103,11 +103,11 @@ public class AutoClicker : MonoBehaviour
                 {
                     // The target sits 0.6 units above the popup, and MoveTowards covers at most 4
                     // units per second of deltaTime.
-                    var vec = ActivePopups[0].transform.position + new Vector3(0, 0.6f);
-                    transform.position = Vector3.MoveTowards(transform.position, vec, Time.deltaTime * 4);
+                    var target = ActivePopups[0].transform.position + new Vector3(0, 0.6f);
+                    transform.position = Vector3.MoveTowards(transform.position, target, Time.deltaTime * 4);
                     // A squared distance of 0.01 means within 0.1 units; Tap(true) repeats on
                     // every fixed step while the helper stays there.
-                    if ((transform.position - vec).sqrMagnitude < 0.01f)
+                    if ((transform.position - target).sqrMagnitude < 0.01f)
                     {
                         ActivePopups[0].Tap(true);
                     }
@@ -127,17 +127,17 @@ public class AutoClicker : MonoBehaviour
     {
 
 
-        foreach (var VARIABLE in particles)
+        foreach (var particle in particles)
         {
             // Green in virus mode and red otherwise, applied whether the helper is being enabled
             // or disabled.
             if (StaticData.isVirusGame)
             {
-                VARIABLE.startColor = new Color32(0, 150, 0, 255);
+                particle.startColor = new Color32(0, 150, 0, 255);
             }
             else
             {
-                VARIABLE.startColor = new Color32(150, 0, 0, 255);
+                particle.startColor = new Color32(150, 0, 0, 255);
             }
 
 

@@ -172,17 +172,17 @@ public class CreateUIPanel : MonoBehaviour
 		txtNameAdd.fontStyle = FontStyle.Bold;
 		txtNameAdd.color = new Color(0, 0, 0, 1);
 
-        int b = 0;
+        int index = 0;
 		foreach (KeyValuePair<string, bool> item in DeviceConsole.SETLOG)
 		{
 
 
 			yy -= 30;
-			if (b == 5)
+			if (index == 5)
 			{
 				yy = -60;
 			}
-			if (b <= 4)
+			if (index <= 4)
 			{
 				CreateSettingPanel(item.Key, item.Value, yy, SettingPanel, 0f, 0f, 40);
 			}
@@ -190,7 +190,7 @@ public class CreateUIPanel : MonoBehaviour
 			{
 				CreateSettingPanel(item.Key, item.Value, yy, SettingPanel, 0.5f, 0.5f, -80);
 			}
-			b++;
+			index++;
 		}
 
 		//--------Button Close----------
@@ -248,7 +248,7 @@ public class CreateUIPanel : MonoBehaviour
 
 
 	}
-    public void CreateSettingPanel( string nameKey,bool val, int yy, GameObject parent,float maxY,float minX,int xx) {
+    public void CreateSettingPanel( string nameKey,bool val, int yy, GameObject parent,float maxX,float minX,int xx) {
 
 		//***чекбокс
 		GameObject ToggleFilter = new GameObject("Toggle", typeof(Image), typeof(Toggle));
@@ -273,8 +273,8 @@ public class CreateUIPanel : MonoBehaviour
         txtLabelTransform.anchorMax = new Vector2(1f, 1f);
 
         Image checkmarkImg = Checkmark.GetComponent<Image>();
-        RectTransform СheckmarkImgTransform = checkmarkImg.GetComponent<RectTransform>();
-        СheckmarkImgTransform.sizeDelta = new Vector2(10, 10);
+        RectTransform checkmarkImgTransform = checkmarkImg.GetComponent<RectTransform>();
+        checkmarkImgTransform.sizeDelta = new Vector2(10, 10);
         checkmarkImg.GetComponent<Image>().color = new Color(0, 0, 0, 1);
         checkmarkImg.type = Image.Type.Simple;
 
@@ -293,7 +293,7 @@ public class CreateUIPanel : MonoBehaviour
         ToggleToggle.targetGraphic = BackgroundImg;
         ToggleToggle.isOn = val;
         ToggleToggle.graphic = checkmarkImg;
-        ToggleFilter.GetComponent<RectTransform>().anchorMax = new Vector2(maxY, 1f);
+        ToggleFilter.GetComponent<RectTransform>().anchorMax = new Vector2(maxX, 1f);
         ToggleFilter.GetComponent<RectTransform>().anchorMin = new Vector2(minX, 1f);
         ToggleFilter.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(xx, yy, 0);
         ToggleFilter.GetComponent<RectTransform>().sizeDelta = new Vector2(30, 30);
@@ -424,38 +424,38 @@ public class CreateUIPanel : MonoBehaviour
         InputFieldRT.sizeDelta = new Vector2(60, 30);
         InputFieldRT.anchoredPosition3D = new Vector3(0, 0, 0);
 
-        Text textone = placeholder.GetComponent<Text>();
-        Text texttwo = Text.GetComponent<Text>();
-        textone.text = "Add";
-        textone.font = texttwo.font = arialFont;
-        textone.lineSpacing = texttwo.lineSpacing = 1f;
-        textone.fontSize = texttwo.fontSize = 16;
-        textone.fontStyle = texttwo.fontStyle = FontStyle.Italic;
-        texttwo.color = textone.color = new Color(0, 0, 0, 1);
-        texttwo.alignment = textone.alignment = TextAnchor.MiddleCenter;
+        Text placeholderText = placeholder.GetComponent<Text>();
+        Text inputText = Text.GetComponent<Text>();
+        placeholderText.text = "Add";
+        placeholderText.font = inputText.font = arialFont;
+        placeholderText.lineSpacing = inputText.lineSpacing = 1f;
+        placeholderText.fontSize = inputText.fontSize = 16;
+        placeholderText.fontStyle = inputText.fontStyle = FontStyle.Italic;
+        inputText.color = placeholderText.color = new Color(0, 0, 0, 1);
+        inputText.alignment = placeholderText.alignment = TextAnchor.MiddleCenter;
 
-        InputField.GetComponent<InputField>().textComponent = texttwo;
-        InputField.GetComponent<InputField>().placeholder = textone;
+        InputField.GetComponent<InputField>().textComponent = inputText;
+        InputField.GetComponent<InputField>().placeholder = placeholderText;
 
         InputField InputFieldInputField = InputField.GetComponent<InputField>();
         InputFieldInputField.onEndEdit.AddListener((string a) =>
         {
-            string str2 = texttwo.text;
-            int num = str2.IndexOf('\n');
-            if (num >= 0)
+            string filterText = inputText.text;
+            int newlineIndex = filterText.IndexOf('\n');
+            if (newlineIndex >= 0)
             {
-                str2 = str2.Remove(num, 1);
+                filterText = filterText.Remove(newlineIndex, 1);
             }
-            if (string.IsNullOrEmpty(str2))
+            if (string.IsNullOrEmpty(filterText))
             {
                 return;
             }
-            if (DeviceConsole.SETFIL.ContainsKey(str2))
+            if (DeviceConsole.SETFIL.ContainsKey(filterText))
             {
                 return;
             }
 
-            DeviceConsole.SETFIL.Add(str2, true);
+            DeviceConsole.SETFIL.Add(filterText, true);
 
             for (int i = Parent.transform.childCount, j = 0; j < i; j++)
             {
@@ -466,11 +466,11 @@ public class CreateUIPanel : MonoBehaviour
             //*********
             Filterview(Parent);
         });
-        int ssd = -10;
+        int yy = -10;
         foreach (var item in DeviceConsole.SETFIL)
         {
-            ssd -= 30;
-            CreateSettingPanel( item.Key, item.Value, ssd, Parent, 0f, 0f, 40);
+            yy -= 30;
+            CreateSettingPanel( item.Key, item.Value, yy, Parent, 0f, 0f, 40);
         }
     }
 }

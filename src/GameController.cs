@@ -249,15 +249,15 @@ public class GameController : MonoBehaviour
         StaticData.NowHealthy = StaticData.FullPopulation;
     }
 
-    private IEnumerator StartSetCountryList(List<CountryMap> __cmList)
+    private IEnumerator StartSetCountryList(List<CountryMap> cmList)
     {
         Time.timeScale = 0.0000000001f;
-        int countriesLength = __cmList.Count;
+        int countriesLength = cmList.Count;
         int i = 0;
 
         LoadingText.text = "0 %";
 
-        foreach (CountryMap country in __cmList)
+        foreach (CountryMap country in cmList)
         {
             this.NameCountries.Add(country.name);
             cmDictionary.Add(country.name, country);
@@ -1035,11 +1035,11 @@ public class GameController : MonoBehaviour
     /// </summary> 
     public void LoadGame(string value)
     {
-        string[] mooon = value.Split('|');
-        StaticData.LoadFromString(mooon[1]);
+        string[] parts = value.Split('|');
+        StaticData.LoadFromString(parts[1]);
         Virus_player.VirusChange();
 
-        string[] cells = mooon[0].Split('&');
+        string[] cells = parts[0].Split('&');
         string[] splited;
 
         for (int i = 0; i < cells.Length; i++)

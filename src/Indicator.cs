@@ -64,8 +64,8 @@ public class Indicator : MonoBehaviour {
 		Text=txt;
 		OnValidate();
 	}
-	void SetOrderAndLayer(Renderer obj, int l, int o){
-		obj.sortingOrder=o;
-		obj.sortingLayerID=l;
+	void SetOrderAndLayer(Renderer target, int layer, int order){
+		target.sortingOrder=order;
+		target.sortingLayerID=layer;
 	}
 }

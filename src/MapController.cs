@@ -13,8 +13,8 @@ public class MapController : MonoBehaviour {
 	public Text LoadingHeader;
 	public Slider LoadingSlider;
 	public Slider LoadingSlider2;
-	string[] str = { "vp_1", "vp_2", "vp_3", "vp_4", "vp_5", "vp_6", "vp_7", "vp_8", "vp_9", "vp_10" };
-	private int prevStr;
+	string[] loadingTipKeys = { "vp_1", "vp_2", "vp_3", "vp_4", "vp_5", "vp_6", "vp_7", "vp_8", "vp_9", "vp_10" };
+	private int prevTipIndex;
 	public OceanScript ocean;
 
 	private List<CountryMap> Countries;
@@ -72,18 +72,18 @@ public class MapController : MonoBehaviour {
 		PrepareMap = true;
 		MainUI.SetActive(false);
 		LoadingImage.SetActive(true);
-		int rand = 0;
+		int prefabIndex = 0;
 		LoadingText.text = 0+" %";
 		LoadingSlider.value = 0;
 		LoadingText2.gameObject.SetActive(false);
 		LoadingSlider2.gameObject.SetActive(false);
-		int rnd = Random.Range(0,str.Length);
-		LoadingHeader.text = Localizator.GetString(str[rnd]);
-		prevStr = -1;
+		int tipIndex = Random.Range(0,loadingTipKeys.Length);
+		LoadingHeader.text = Localizator.GetString(loadingTipKeys[tipIndex]);
+		prevTipIndex = -1;
 		int c = 0;
 		for (int i = 0 ; i < 2800; i++) {
-			rand = Random.Range(0, 1000) %  PointPrefs.Length;
-			Points.Add(Instantiate(PointPrefs[rand])as GameObject);
+			prefabIndex = Random.Range(0, 1000) %  PointPrefs.Length;
+			Points.Add(Instantiate(PointPrefs[prefabIndex])as GameObject);
 			if ((i-1) < Points.Count) {
 				int index = i;				
 				if (index < 0) {
@@ -95,12 +95,12 @@ public class MapController : MonoBehaviour {
 		yield return new WaitForSeconds(0.00001f);
 			c++;
 			if( c % 560 == 0){
-				rnd++;
-				if (rnd >= str.Length) {
-					rnd = 0;
+				tipIndex++;
+				if (tipIndex >= loadingTipKeys.Length) {
+					tipIndex = 0;
 				}
-				prevStr = rnd;
-				LoadingHeader.text = Localizator.GetString(str[rnd]);
+				prevTipIndex = tipIndex;
+				LoadingHeader.text = Localizator.GetString(loadingTipKeys[tipIndex]);
 			}
 			if( i % 56 == 0){
 				LoadingText.text = (i/56) +" %";
@@ -119,12 +119,12 @@ public class MapController : MonoBehaviour {
 			ci++;
 			c++;
 			if (c % 10 == 0) {
-				rnd++;
-				if (rnd >= str.Length) {
-					rnd = 0;
+				tipIndex++;
+				if (tipIndex >= loadingTipKeys.Length) {
+					tipIndex = 0;
 				}
-				prevStr = rnd;
-				LoadingHeader.text = Localizator.GetString (str[rnd]);
+				prevTipIndex = tipIndex;
+				LoadingHeader.text = Localizator.GetString (loadingTipKeys[tipIndex]);
 			}
 			LoadingText.text = (50f + ci/length*50f).ToString("##0")+" %";
 			LoadingSlider.value = 0.5f+0.5f*(ci/length);
@@ -137,12 +137,12 @@ public class MapController : MonoBehaviour {
 			for (int i = 0; i < StaticData.VirusProgress.Length; i++) {
 				StaticData.VirusProgress[i] = 0;
 			}
-			int rev =  PlayerPrefsHelper.GetInt("PlayMode", 0);
+			int playMode =  PlayerPrefsHelper.GetInt("PlayMode", 0);
 			for (int i = 0; i < StaticData.VirusProgressForStart.Length; i++) {
 				StaticData.VirusProgressForStart[i] = 0;
 			}
 			CountryForStart = null;
-			switch (rev) {
+			switch (playMode) {
 			case 0:
 				StaticData.SpeedMedicalResearch = 1f;
 				break;
@@ -158,15 +158,15 @@ public class MapController : MonoBehaviour {
 				StaticData.VirusProgressForStart [Modification.incubationPeriod]++;
 				StaticData.VirusProgressForStart [Modification.chainFailure]++;
 				StaticData.SpeedMedicalResearch = 1f;
-				CountryMap staticDataCountryForStartIndia = null;
+				CountryMap india = null;
 				foreach (var item in Countries) {
 					if (item.gameObject.name.CompareTo ("Индия") == 0) {
-						staticDataCountryForStartIndia = item;
+						india = item;
 						break;
 					}
 				}
-				if (staticDataCountryForStartIndia != null) {
-					CountryForStart = staticDataCountryForStartIndia;
+				if (india != null) {
+					CountryForStart = india;
 				}
 				break;
 			case 3:
@@ -183,17 +183,17 @@ public class MapController : MonoBehaviour {
 				StaticData.VirusProgressForStart [Modification.chainFailure]++;
 				StaticData.VirusProgressForStart [Modification.limitPatientsKill]++;
 				StaticData.SpeedMedicalResearch = 1.25f;
-				CountryMap staticDataCountryForStartUs = null;
+				CountryMap usa = null;
 				foreach (var item in Countries) {
 					print ("country_map = " + item.gameObject.name);
 					if (item.gameObject.name.CompareTo ("США") == 0) {
-						staticDataCountryForStartUs = item;
+						usa = item;
 						break;
 					}
 				}
-				if (staticDataCountryForStartUs != null) {
+				if (usa != null) {
 					print ("Finded USA");
-					CountryForStart = staticDataCountryForStartUs;
+					CountryForStart = usa;
 				}
 				break;
 			case 5:
@@ -202,17 +202,17 @@ public class MapController : MonoBehaviour {
 				StaticData.VirusProgressForStart [Modification.liquidVace]++;
 				StaticData.VirusProgressForStart [Modification.chainFailure]++;
 				StaticData.SpeedMedicalResearch = 1;
-				CountryMap staticDataCountryForStart = null;
+				CountryMap centralAfrica = null;
 				foreach (var item in Countries) {
 					print ("country_map = " + item.gameObject.name);
 					if (item.gameObject.name.CompareTo ("Центральная Африка") == 0) {
-						staticDataCountryForStart = item;
+						centralAfrica = item;
 						break;
 					}
 				}
-				if (staticDataCountryForStart != null) {
+				if (centralAfrica != null) {
 					print ("Finded Central Africa");
-					CountryForStart = staticDataCountryForStart;
+					CountryForStart = centralAfrica;
 				}
 				break;
 			}

@@ -266,10 +266,10 @@ public class MusicPlayer : MonoBehaviour {
 			
 			var sounds = Resources.LoadAll("Music");
 
-			foreach (Object p in sounds)
+			foreach (Object asset in sounds)
 			{
-				AudioClip path = (AudioClip)p;
-				all_music.Add(path);
+				AudioClip clip = (AudioClip)asset;
+				all_music.Add(clip);
 			}
 		}
 
@@ -279,10 +279,10 @@ public class MusicPlayer : MonoBehaviour {
 			
 			var sounds = Resources.LoadAll("Music/Menu");
 
-			foreach (Object aPath in sounds)
+			foreach (Object asset in sounds)
 			{
-				AudioClip path = (AudioClip)aPath;
-				menu_music.Add(path);
+				AudioClip clip = (AudioClip)asset;
+				menu_music.Add(clip);
 			}
 
 		}
@@ -293,10 +293,10 @@ public class MusicPlayer : MonoBehaviour {
 			
 			var sounds = Resources.LoadAll("Music/Game");
 
-			foreach (Object aPath in sounds)
+			foreach (Object asset in sounds)
 			{
-				AudioClip path = (AudioClip)aPath;
-				game_music.Add(path);
+				AudioClip clip = (AudioClip)asset;
+				game_music.Add(clip);
 			}
 		}
 	}

@@ -105,7 +105,7 @@ public class NGameMenu : MonoBehaviour
         }
         set
         {
-            NGameMenuState nGameMenuState = st;
+            NGameMenuState previousState = st;
             if (DebugMode)
             {
                 CDebug.Log("Change NGameMenu State to " + value + " (from " + st + ")");
@@ -114,7 +114,7 @@ public class NGameMenu : MonoBehaviour
             switch (st)
             {
                 case NGameMenuState.Normal:
-                    if (nGameMenuState == NGameMenuState.Pause)
+                    if (previousState == NGameMenuState.Pause)
                     {
                         CancelInvoke("ForcePause");
                     }
@@ -489,10 +489,10 @@ public class NGameMenu : MonoBehaviour
 
     private UIWidget LoadChildWidget(string name)
     {
-        Transform transform = TemplateRoot.transform.Find(name);
-        if (transform)
+        Transform child = TemplateRoot.transform.Find(name);
+        if (child)
         {
-            return transform.GetComponent<UIWidget>();
+            return child.GetComponent<UIWidget>();
         }
         return null;
     }
@@ -580,8 +580,8 @@ public class NGameMenu : MonoBehaviour
         buttonBGSprite.SetActive(true);
         if ((NMenu.LockedLevels && NMenu.AutoUnlock) || !NMenu.LockedLevels)
         {
-            int num = Application.loadedLevel + 1;
-            if (num < Application.levelCount)
+            int nextLevel = Application.loadedLevel + 1;
+            if (nextLevel < Application.levelCount)
             {
                 nextLevelButton.SetActive(true);
                 NMenu.UnlockLevel(Application.loadedLevel + 1);

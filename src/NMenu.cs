@@ -283,8 +283,8 @@ public class NMenu : MonoBehaviour
 
     private void CheckBuildParams()
     {
-        string text = AMConfigsParser.AMBuildParamsInside.bundle.Trim().ToLower();
-        if (text == "mobi.dallator.template" || text == "test.test.test")
+        string bundle = AMConfigsParser.AMBuildParamsInside.bundle.Trim().ToLower();
+        if (bundle == "mobi.dallator.template" || bundle == "test.test.test")
         {
             CDebug.LogError("FATAL ERROR: You need to provide valid am_builds.txt!");
         }
@@ -327,10 +327,10 @@ public class NMenu : MonoBehaviour
 
     private UIWidget LoadChildWidget(string name)
     {
-        Transform transform = TemplateRoot.transform.Find(name);
-        if (transform)
+        Transform child = TemplateRoot.transform.Find(name);
+        if (child)
         {
-            return transform.GetComponent<UIWidget>();
+            return child.GetComponent<UIWidget>();
         }
         return null;
     }

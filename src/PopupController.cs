@@ -158,17 +158,17 @@ using System;
         obj.TapEvent -= TapedPopup;
         if(IWantPlaySound != null)
             IWantPlaySound("tap");
-        int cost1 = obj.IHaveCost;
-        cost1 = cost1 == 0 && obj.myType != PopupType.VPINPLAY ? 1 : cost1;
+        int cost = obj.IHaveCost;
+        cost = cost == 0 && obj.myType != PopupType.VPINPLAY ? 1 : cost;
         if(obj.forVirus) {
-            StaticData.NowDna += cost1;            
+            StaticData.NowDna += cost;            
         }
         else {
-            obj.country.TakeMyMoney(cost1);
-            StaticData.NowMoney += cost1;
+            obj.country.TakeMyMoney(cost);
+            StaticData.NowMoney += cost;
         }
         if(CoinsChangedEvent != null)
-            CoinsChangedEvent.Invoke(cost1);
+            CoinsChangedEvent.Invoke(cost);
         if(obj.myType == PopupType.VPINPLAY && PlayTapedEvent != null) {
             PlayTapedEvent.Invoke(country);
             country = null;

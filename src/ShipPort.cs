@@ -40,16 +40,16 @@ public class ShipPort : MonoBehaviour {
 
 	public decimal GetRandomBorder{
 		get{ 
-			int earchWay = 0;
+			int levelDiff = 0;
 		    decimal preres = 0.0M;
             int start = StaticData.VirusProgress[Modification.incubationPeriod];
 			int end = StaticData.AntidotProgress[Modification.incubationPeriod];
-			if ((earchWay = end - start) < 0) {
+			if ((levelDiff = end - start) < 0) {
 				float sum = 0;
-				earchWay = Mathf.Abs (earchWay);
-                for (int i = 1; i < earchWay+1; i++) {
-					int earch = end + (earchWay-i);
-					sum += StaticData.VirusAndAnidotModifications[Modification.incubationPeriod][earch].infect;
+				levelDiff = Mathf.Abs (levelDiff);
+                for (int i = 1; i < levelDiff+1; i++) {
+					int level = end + (levelDiff-i);
+					sum += StaticData.VirusAndAnidotModifications[Modification.incubationPeriod][level].infect;
                 }
                 preres = (Country.NowInfected / Country.FullPopulation) * (decimal)sum;                
             }

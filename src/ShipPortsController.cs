@@ -119,14 +119,14 @@ public class ShipPortsController : MonoBehaviour
 	/// <summary>Method of reflection for oncomplete </summary>
 	public void ENDFUNC(object vals){       
 		Hashtable args = (Hashtable)vals;
-		bool rep = (bool) args["myBool"];
+		bool willInfect = (bool) args["myBool"];
 		WayShip myWay = (WayShip)args["myWay"]; 
 		ship myWho = (ship)args["WhoHide"];
 		ChangedTimeScaleEvent -= myWho.TimeScaleChangedHandler;
 		myWho.gameObject.SetActive(false);
 		BusyShips.Remove(myWho);
 		Ships.Push(myWho);
-		if (rep) {
+		if (willInfect) {
 			myWay.Finish.GetShipPort.Infecting ();
 		}
 	}

@@ -189,14 +189,14 @@ public class ShopController : MonoBehaviour {
         
     }
 
-    public void BuyItem(int num)
+    public void BuyItem(int index)
     {
         // Indices outside the store's list are ignored.
-        if (num >= 0 && num < inAppLength)
+        if (index >= 0 && index < inAppLength)
         {
             if (DDDStoreManager.Instance.inited)
             {
-                DDDStoreManager.Instance.BuyItem(DDDStoreManager.Instance.nonconsumables[num], OnDone, OnFailure);
+                DDDStoreManager.Instance.BuyItem(DDDStoreManager.Instance.nonconsumables[index], OnDone, OnFailure);
             }
             else
             {

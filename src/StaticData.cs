@@ -265,11 +265,11 @@ public static class StaticData
         data = null; sp = null;
         //Загрузка данных по модицикациям
         VirusAndAnidotModifications = new Dictionary<int, ModData[]>();
-        TextAsset data1 = Resources.Load<TextAsset>(path + "modifications");
+        TextAsset modificationsData = Resources.Load<TextAsset>(path + "modifications");
         // Unlike CountriesInfo, this file is split on LF only.
-        string[] sp1 = data1.text.Replace("\n", "+").Split('+');
+        string[] modificationLines = modificationsData.text.Replace("\n", "+").Split('+');
 
-        int count = Mathf.FloorToInt(sp1.Length / 3.0f);
+        int count = Mathf.FloorToInt(modificationLines.Length / 3.0f);
 
         int next = 0;
         for (int i = 0; i < count; i++)
@@ -283,7 +283,7 @@ public static class StaticData
             {
                 // Field 0 is never read. Fields 1 to 4 are the price and three stats, and each
                 // stat is divided by ten, so a stored 5 becomes 0.5.
-                var s = sp1[next].Split(';');
+                var s = modificationLines[next].Split(';');
                 // Percent is 0.2 for the first entry, 0.3 for the second, and 0.5 for every later
                 // entry, including entries 3 and 4 of group 20.
                 var md = new ModData

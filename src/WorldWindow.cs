@@ -47,15 +47,15 @@ public class WorldWindow : WindowsGame {
 	public void RefreshInfo(){
 		// decimal.Divide throws if FullPopulation is zero; e.g. 250 infected of 1000 gives 0.25,
 		// shown as 25%.
-		decimal per = decimal.Divide(StaticData.NowInfected, StaticData.FullPopulation); 
-		decimal per2 = decimal.Divide(StaticData.NowHealthy, StaticData.FullPopulation); 
-		decimal per3 = decimal.Divide(StaticData.NowDead, StaticData.FullPopulation);
+		decimal infectedShare = decimal.Divide(StaticData.NowInfected, StaticData.FullPopulation); 
+		decimal healthyShare = decimal.Divide(StaticData.NowHealthy, StaticData.FullPopulation); 
+		decimal deadShare = decimal.Divide(StaticData.NowDead, StaticData.FullPopulation);
 
-		diagram.Refresh ((float)per2, (float)per);
+		diagram.Refresh ((float)healthyShare, (float)infectedShare);
 
-		TextDeadPer.text = string.Format("{0:0}%",decimal.Multiply(per3, 100)); 
-		TextInfectedPer.text = string.Format("{0:0}%",decimal.Multiply(per, 100));
-		TextHealthyPer.text = string.Format("{0:0}%",decimal.Multiply(per2, 100));
+		TextDeadPer.text = string.Format("{0:0}%",decimal.Multiply(deadShare, 100)); 
+		TextInfectedPer.text = string.Format("{0:0}%",decimal.Multiply(infectedShare, 100));
+		TextHealthyPer.text = string.Format("{0:0}%",decimal.Multiply(healthyShare, 100));
 
 		// The #,##0 format inserts the culture's group separator, so 1234567 shows as 1,234,567 in
 		// an English culture.
