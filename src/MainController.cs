@@ -23,27 +23,27 @@ public class MainController : MonoBehaviour
 			StaticData.Init();
 		}
 		this.windowsController.Init(gameController, this.PlaySoundTap, this.PlayEvolve, this.PlaySound, this.ShowTable,this.dataController.GetInfoAboutCountry);
-		this.mapCointroller.ChangeCountryEvent += new CountryMapEvent(this.dataController.CountryChanged);
-		this.mapCointroller.ChangeCountryEvent += new CountryMapEvent(this.gameController.ChangeNewCountryForInfect);
-		this.gameController.RefreshAllEvent += new EmptyEvent(this.dataController.RefreshData);
-		this.gameController.IWantPlaySound += new StringEvent(this.PlaySound);
-		this.gameController.CoinsChangedEvent += new IntEvent(this.dataController.CoinsChangedEventHandler);
-		this.gameController.WinEvent += new IntEvent(this.windowsController.WinHanlder);
-		this.gameController.LoseEvent += new IntEvent(this.windowsController.LoseHanlder);
+		this.mapCointroller.ChangeCountryEvent += this.dataController.CountryChanged;
+		this.mapCointroller.ChangeCountryEvent += this.gameController.ChangeNewCountryForInfect;
+		this.gameController.RefreshAllEvent += this.dataController.RefreshData;
+		this.gameController.IWantPlaySound += this.PlaySound;
+		this.gameController.CoinsChangedEvent += this.dataController.CoinsChangedEventHandler;
+		this.gameController.WinEvent += this.windowsController.WinHanlder;
+		this.gameController.LoseEvent += this.windowsController.LoseHanlder;
 		this.interstitialController.ShowButtonWatchVideo = new Action (this.windowsController.ShowVideoWatchButton);
-		this.windowsController.WindowWatchVideoClosed += new EmptyEvent(this.interstitialController.GameStartedHandler);
-		this.gameController.GamePlayStartedEvent += new EmptyEvent(this.interstitialController.GameStartedHandler);
+		this.windowsController.WindowWatchVideoClosed += this.interstitialController.GameStartedHandler;
+		this.gameController.GamePlayStartedEvent += this.interstitialController.GameStartedHandler;
 		this.translator.Init(Language);
 		this.windowsController.MenuAcceptChoosenEvent += this.MenuAcceptChoosenEventHandler;
 
-		CC_AnalogTV cC_AnalogTV = Camera.main.GetComponent<CC_AnalogTV>();
-		CC_HueSaturationValue cC_HueSaturationValue = Camera.main.GetComponent<CC_HueSaturationValue>();
-		CC_Grayscale cC_Grayscale = Camera.main.GetComponent<CC_Grayscale>();
-		CC_Vibrance cC_Vibrance = Camera.main.GetComponent<CC_Vibrance>();
+		CC_AnalogTV analogCamera = Camera.main.GetComponent<CC_AnalogTV>();
+		CC_HueSaturationValue darkCamera = Camera.main.GetComponent<CC_HueSaturationValue>();
+		CC_Grayscale grayCamera = Camera.main.GetComponent<CC_Grayscale>();
+		CC_Vibrance vibranceCamera = Camera.main.GetComponent<CC_Vibrance>();
 
-		cC_AnalogTV.enabled = false;
-		cC_HueSaturationValue.enabled = false;
-		cC_Vibrance.enabled = false;
+		analogCamera.enabled = false;
+		darkCamera.enabled = false;
+		vibranceCamera.enabled = false;
 	}
 
 	private void Start()
@@ -73,7 +73,7 @@ public class MainController : MonoBehaviour
 		}
 		this.windowsController.ShowNeedInterface();
 		this.gameController.StartFunctionaling();
-		this.windowsController.GameOverEvent += new BoolBoolActionEvent(this.gameController.GameOverHandler);
+		this.windowsController.GameOverEvent += this.gameController.GameOverHandler;
 
 	}
 
@@ -96,7 +96,7 @@ public class MainController : MonoBehaviour
 		}
 		this.windowsController.ShowNeedInterface();
 		this.gameController.StartFunctionaling();
-		this.windowsController.GameOverEvent += new BoolBoolActionEvent(this.gameController.GameOverHandler);
+		this.windowsController.GameOverEvent += this.gameController.GameOverHandler;
 	}
 
 	[ContextMenu("PlayAtivirus")]

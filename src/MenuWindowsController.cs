@@ -42,13 +42,13 @@ public class MenuWindowsController : MonoBehaviour
         this.SetLevelModePanel.SetActive(false);
         this.NewGameLoadPanel.SetActive(false);
         this.menuMainWindows.ShowWindows();
-        this.menuMainWindows.IWantExitEvent += new EmptyEvent(() =>
+        this.menuMainWindows.IWantExitEvent += () =>
         {
             if (!this.menuExitWindow.gameObject.activeInHierarchy)
             {
                 this.ShowMenuExitWindowWindow();
             }
-        });
+        };
         this.MainPanel.SetActive(true);
 
 
@@ -57,75 +57,75 @@ public class MenuWindowsController : MonoBehaviour
 
     public void ShowMenuMainWindows()
 	{
-		this.menuMainWindows.WinOpenedEvent += new EmptyEvent (this.OnOpenedMenuMainWindows);
+		this.menuMainWindows.WinOpenedEvent += this.OnOpenedMenuMainWindows;
 		this.menuMainWindows.ShowWindows();
 	}
 	private void OnOpenedMenuMainWindows()
 	{
-		this.menuMainWindows.WinOpenedEvent -= new EmptyEvent (this.OnOpenedMenuMainWindows);
-		this.menuMainWindows.WinStartCloseEvent += new EmptyEvent (this.OnStartCloseMenuMainWindows);
+		this.menuMainWindows.WinOpenedEvent -= this.OnOpenedMenuMainWindows;
+		this.menuMainWindows.WinStartCloseEvent += this.OnStartCloseMenuMainWindows;
 	}
 	private void OnStartCloseMenuMainWindows()
 	{
-		this.menuMainWindows.WinStartCloseEvent -= new EmptyEvent (this.OnStartCloseMenuMainWindows);
-		this.menuMainWindows.WinClosedEvent += new EmptyEvent (this.OnCloseMenuMainWindows);
+		this.menuMainWindows.WinStartCloseEvent -= this.OnStartCloseMenuMainWindows;
+		this.menuMainWindows.WinClosedEvent += this.OnCloseMenuMainWindows;
 	}
 	private void OnCloseMenuMainWindows()
 	{
-		this.menuMainWindows.WinClosedEvent -= new EmptyEvent (this.OnCloseMenuMainWindows);
+		this.menuMainWindows.WinClosedEvent -= this.OnCloseMenuMainWindows;
 	}
 
 	public void ShowMenuSettingWindow()
 	{
-		this.menuSettingWindow.WinOpenedEvent += new EmptyEvent (this.OnOpenedMenuSettingWindow);
+		this.menuSettingWindow.WinOpenedEvent += this.OnOpenedMenuSettingWindow;
 		this.menuSettingWindow.ShowWindows();
 	}
 	private void OnOpenedMenuSettingWindow()
 	{
 		this.menuMainWindows.gameObject.SetActive (false);
-		this.menuSettingWindow.WinOpenedEvent -= new EmptyEvent (this.OnOpenedMenuSettingWindow);
-		this.menuSettingWindow.WinStartCloseEvent += new EmptyEvent (this.OnStartCloseMenuSettingWindow);
+		this.menuSettingWindow.WinOpenedEvent -= this.OnOpenedMenuSettingWindow;
+		this.menuSettingWindow.WinStartCloseEvent += this.OnStartCloseMenuSettingWindow;
 	}
 	private void OnStartCloseMenuSettingWindow()
 	{
 		this.menuMainWindows.gameObject.SetActive (true);
-		this.menuSettingWindow.WinStartCloseEvent -= new EmptyEvent (this.OnStartCloseMenuSettingWindow);
-		this.menuSettingWindow.WinClosedEvent += new EmptyEvent (this.OnCloseMenuSettingWindow);
+		this.menuSettingWindow.WinStartCloseEvent -= this.OnStartCloseMenuSettingWindow;
+		this.menuSettingWindow.WinClosedEvent += this.OnCloseMenuSettingWindow;
 	}
 	private void OnCloseMenuSettingWindow()
 	{
-		this.menuSettingWindow.WinClosedEvent -= new EmptyEvent (this.OnCloseMenuSettingWindow);
+		this.menuSettingWindow.WinClosedEvent -= this.OnCloseMenuSettingWindow;
 	}
 
 
 
 	public void ShowMenuNewLoadWindow()
 	{
-		this.menuNewLoadWindow.WinOpenedEvent += new EmptyEvent (this.OnOpenedMenuNewLoadWindow);
+		this.menuNewLoadWindow.WinOpenedEvent += this.OnOpenedMenuNewLoadWindow;
 		this.menuNewLoadWindow.ShowWindows();
 	}
 	private void OnOpenedMenuNewLoadWindow()
 	{
 		this.menuMainWindows.gameObject.SetActive (false);
-		this.menuNewLoadWindow.WinOpenedEvent -= new EmptyEvent (this.OnOpenedMenuNewLoadWindow);
-		this.menuNewLoadWindow.WinStartCloseEvent += new EmptyEvent (this.OnStartCloseMenuNewLoadWindow);
+		this.menuNewLoadWindow.WinOpenedEvent -= this.OnOpenedMenuNewLoadWindow;
+		this.menuNewLoadWindow.WinStartCloseEvent += this.OnStartCloseMenuNewLoadWindow;
 	}
 	private void OnStartCloseMenuNewLoadWindow()
 	{
 		this.menuMainWindows.gameObject.SetActive (true);
-		this.menuNewLoadWindow.WinStartCloseEvent -= new EmptyEvent (this.OnStartCloseMenuNewLoadWindow);
-		this.menuNewLoadWindow.WinClosedEvent += new EmptyEvent (this.OnCloseMenuNewLoadWindow);
+		this.menuNewLoadWindow.WinStartCloseEvent -= this.OnStartCloseMenuNewLoadWindow;
+		this.menuNewLoadWindow.WinClosedEvent += this.OnCloseMenuNewLoadWindow;
 	}
 	private void OnCloseMenuNewLoadWindow()
 	{
-		this.menuNewLoadWindow.WinClosedEvent -= new EmptyEvent (this.OnCloseMenuNewLoadWindow);
+		this.menuNewLoadWindow.WinClosedEvent -= this.OnCloseMenuNewLoadWindow;
 	}
 
 
 
 	public void ShowMenuExitWindowWindow()
 	{
-		this.menuExitWindow.WinOpenedEvent += new EmptyEvent (this.OnOpenedMenuExitWindowWindow);
+		this.menuExitWindow.WinOpenedEvent += this.OnOpenedMenuExitWindowWindow;
 		this.menuExitWindow.ShowWindows();
 	}
 	private void OnOpenedMenuExitWindowWindow()
@@ -137,18 +137,18 @@ public class MenuWindowsController : MonoBehaviour
 			Debug.Log ("Showed");
 		}
 
-		this.menuExitWindow.WinOpenedEvent -= new EmptyEvent (this.OnOpenedMenuExitWindowWindow);
-		this.menuExitWindow.WinStartCloseEvent += new EmptyEvent (this.OnStartCloseMenuExitWindowWindow);
+		this.menuExitWindow.WinOpenedEvent -= this.OnOpenedMenuExitWindowWindow;
+		this.menuExitWindow.WinStartCloseEvent += this.OnStartCloseMenuExitWindowWindow;
 	}
 	private void OnStartCloseMenuExitWindowWindow()
 	{
-		this.menuExitWindow.WinStartCloseEvent -= new EmptyEvent (this.OnStartCloseMenuExitWindowWindow);
-		this.menuExitWindow.WinClosedEvent += new EmptyEvent (this.OnClosedMenuExitWindowWindow);
+		this.menuExitWindow.WinStartCloseEvent -= this.OnStartCloseMenuExitWindowWindow;
+		this.menuExitWindow.WinClosedEvent += this.OnClosedMenuExitWindowWindow;
 	}
 	private void OnClosedMenuExitWindowWindow()
 	{
 		this.menuExitWindow.Hide ();
-		this.menuExitWindow.WinClosedEvent -= new EmptyEvent (this.OnClosedMenuExitWindowWindow);
+		this.menuExitWindow.WinClosedEvent -= this.OnClosedMenuExitWindowWindow;
 		if (this.menuExitWindow.exit)
 		{
 			if (this.menuExitWindow.vote)
